@@ -23,7 +23,7 @@ namespace Gallery1.MarkupExtensions
             if (Source == null)
                 return null;
 
-            return ImageSource.FromResource(Source, null);
+            return ImageSource.FromResource(Source, (System.Reflection.Assembly)null);
         }
     }
 }

@@ -239,7 +239,7 @@ namespace Gallery1.Musteri
 
 
                 // On the last photo, the row still being filled is added here.
-                if (sayac == fotoRes.Count() && i != 3)
+                if (sayac == fotoRes.Count() && i != 1)
                 {
                     stak_fotolar.Children.Add(stak_satir);
                 }

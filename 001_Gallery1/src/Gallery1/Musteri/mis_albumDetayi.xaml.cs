@@ -6,7 +6,6 @@ using System.Net.Http;
 using Newtonsoft.Json;
 using Gallery1.Models;
 using System.Net.Http.Headers;
-using Gallery1.Helpers;
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms.Xaml;

@@ -14,7 +14,7 @@ namespace Gallery1.Provider
 {
     public class ServiceManager
     {
-        public string Url = "http://api.photostudio.example/api/studio/";
+        public string Url = Environment.GetEnvironmentVariable("STUDIO_API_URL") ?? "http://api.photostudio.example/api/studio/";
         private async Task<HttpClient> GetClient()
         {
             var client = new HttpClient();

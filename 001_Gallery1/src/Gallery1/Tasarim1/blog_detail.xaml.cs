@@ -5,7 +5,6 @@ using Gallery1.Musteri;
 using Gallery1.Models;
 using Gallery1.Provider;
 using Xamarin.Forms;
-using Gallery1.Helper;
 using FFImageLoading.Forms;
 using Xamarin.Essentials;
 

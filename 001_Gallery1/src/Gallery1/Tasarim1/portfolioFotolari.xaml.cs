@@ -167,10 +167,9 @@ namespace Gallery1.Tasarim1
                             stak_.Children.Add(stak_e);
                             index = 1;
                         }
-                        // Attaches a row that ended with one or two thumbnails. This check only
-                        // fires when the last item in data is a photo; if the list ends with a
-                        // video, that row is never added.
-                        if (count == data.Count() && index != 1)
+                        // Attaches a row that ended with one or two thumbnails, once the last photo
+                        // item (videos aside) is placed.
+                        if (count == data.Count(m => !string.IsNullOrEmpty(m.FotografYolu)) && index != 1)
                         {
                             stak_.Children.Add(stak_e);
                         }

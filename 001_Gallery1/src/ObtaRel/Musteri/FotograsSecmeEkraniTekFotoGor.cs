@@ -1,6 +1,5 @@
 using System;
 using Gallery1.Models;
-using Gallery1.Tasarim1.UIBuilder;
 using Xamarin.Forms;
 using FFImageLoading.Forms;
 using ObtaRel.Tools;

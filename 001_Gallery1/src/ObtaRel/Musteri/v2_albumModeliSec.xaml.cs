@@ -1,4 +1,3 @@
-using Gallery1.ModelManager;
 using Gallery1.Provider;
 using System;
 using System.Collections.Generic;

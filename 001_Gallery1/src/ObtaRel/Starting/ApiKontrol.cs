@@ -1,4 +1,3 @@
-using Gallery1.ParamModels;
 using Xamarin.Forms;
 
 namespace ObtaRel.Starting

@@ -1,6 +1,5 @@
 using System;
 using Gallery1.Models;
-using Gallery1.Ui;
 using ObtaRel.Tools;
 using Xamarin.Forms;
 using FFImageLoading.Forms;

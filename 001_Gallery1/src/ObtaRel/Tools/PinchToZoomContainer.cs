@@ -1,7 +1,6 @@
 using System;
 
 using Xamarin.Forms;
-using Gallery1.Ui;
 using ObtaRel.Extensions;
 using Gallery1.Models;
 

@@ -1,7 +1,4 @@
-using Gallery1.Karsilastirma;
 using Gallery1.Models;
-using Gallery1.ParamModels;
-using Gallery1.Ui;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
