@@ -71,7 +71,6 @@ namespace Android
         {
             lock (events)
                 events.AppendLine(line);
-            Console.Error.Flush();
         }
 
         internal void InitForms()
@@ -425,9 +424,9 @@ namespace Android
                 }
                 catch (Exception e)
                 {
-                    Crash = e;
                     Console.Error.WriteLine(e);
                     crashed(e);
+                    Crash = e;
                     queue.CompleteAdding();
                 }
                 Interlocked.Decrement(ref pending);
