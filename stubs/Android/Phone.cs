@@ -150,7 +150,7 @@ namespace Android
                 return "";
             if ((match = Regex.Match(command, @"^tap (.+?)(?: #(\d+))?$")).Success)
                 return Tap(match.Groups[1].Value, match.Groups[2].Success ? int.Parse(match.Groups[2].Value) : 1);
-            if ((match = Regex.Match(command, @"^type (\d+) = (.*)$")).Success)
+            if ((match = Regex.Match(command, @"^type (\d+) = ?(.*)$")).Success)
                 return Input<InputView>(int.Parse(match.Groups[1].Value), input => input.SetValue(input is Entry ? Entry.TextProperty : Editor.TextProperty, match.Groups[2].Value));
             if ((match = Regex.Match(command, @"^pick (\d+) = (.*)$")).Success)
                 return Input<Picker>(int.Parse(match.Groups[1].Value), picker => picker.SelectedIndex = picker.Items.IndexOf(match.Groups[2].Value));
@@ -436,8 +436,15 @@ namespace Android
         public override void Post(SendOrPostCallback callback, object state)
         {
             Interlocked.Increment(ref pending);
-            if (!queue.TryAdd(() => callback(state)))
+            try
+            {
+                queue.Add(() => callback(state));
+            }
+            catch (InvalidOperationException)
+            {
+                // The app has ended (crashed or quit): its late work is dropped.
                 Interlocked.Decrement(ref pending);
+            }
         }
 
         public override void Send(SendOrPostCallback callback, object state)

@@ -619,7 +619,7 @@ namespace Gallery1.Musteri
 
                 Label lbl = new Label()
                 {
-                    TextColor = Color.FromHex(model_ayarlar.appYaziRengi),
+                    TextColor = Color.FromHex(ayarlarModel_.appYaziRengi),
                     Text=list.KategoriAdi,
                     HorizontalTextAlignment = TextAlignment.Center,
                     FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label))
@@ -710,7 +710,7 @@ namespace Gallery1.Musteri
 
                 // The server is asked for a cropped square of the exact display size, so it
                 // returns a small image instead of the full photo.
-                string fotoYol = string.Format(model_ayarlar.domainAdi + model_ayarlar.fotoKlasorYolu + "{0}?h=" + setkacheHeightWith + "&w=" + setkacheHeightWith + "&mode=crop", fotograf.fotoYol.ToString());
+                string fotoYol = string.Format(ayarlarModel_.domainAdi + ayarlarModel_.fotoKlasorYolu + "{0}?h=" + setkacheHeightWith + "&w=" + setkacheHeightWith + "&mode=crop", fotograf.fotoYol.ToString());
                 // This overwrites fotoYol on the model with the full sized address.
                 fotograf.fotoYol = fotoYol;
                 CachedImage image = new CachedImage()
@@ -729,7 +729,7 @@ namespace Gallery1.Musteri
 
                 // The spinner color comes from appSayfaBaslikRengi, so it follows the app's title
                 // color.
-                ActivityIndicator loading = new ActivityIndicator { Color = Color.FromHex(model_ayarlar.appSayfaBaslikRengi) };
+                ActivityIndicator loading = new ActivityIndicator { Color = Color.FromHex(ayarlarModel_.appSayfaBaslikRengi) };
 
                 loading.SetBinding(ActivityIndicator.IsRunningProperty, "IsLoading");
 
@@ -960,8 +960,8 @@ namespace Gallery1.Musteri
                 // the loop.
                 fotoYolu_Appİcon = ayarlar.domainAdi + ayarlar.fotoKlasorYolu + ayarlar.mobilLogo150x150 + "?h=150&w=150";
 
-                // Later code reads model_ayarlar, including the photo grid addresses, the privacy
-                // link and the settings passed on after login.
+                // Later code reads model_ayarlar: the privacy link and the settings passed on after
+                // login.
                 model_ayarlar = ayarlar;
                 string yol = ayarlar.domainAdi + ayarlar.fotoKlasorYolu + ayarlar.appLoginBGimage + "?w=700&mode=max";
 
