@@ -5,18 +5,10 @@ namespace ObtaRel.Tests
 {
     public class AlbumTests : PhoneTest
     {
-        string OpenTaskList()
-        {
-            LogIn();
-            return Run("tap Düğün Çekimi", "tap Fotoğraf Seç");
-        }
-
-        static string[] Lines(string screen) => screen.Split('\n').Select(line => line.Trim()).ToArray();
-
         [Fact]
         public void J19_FinishedTaskShowsOnlyItsChosenPhotos()
         {
-            OpenTaskList();
+            TaskList();
 
             string screen = Run("tap Duvar Tablosu 50x70");
 
@@ -33,7 +25,7 @@ namespace ObtaRel.Tests
         [Fact]
         public void J20_AlbumShowsPagesVersionsAndMessagesAndSendsOne()
         {
-            OpenTaskList();
+            TaskList();
 
             string album = Run("tap Düğün Albümü Ön Tasarım");
 
@@ -61,7 +53,7 @@ namespace ObtaRel.Tests
         [Fact]
         public void J21_AlbumPhotoOpensFullScreenZoomsPansAndClosesOnTap()
         {
-            OpenTaskList();
+            TaskList();
             Run("tap Düğün Albümü Ön Tasarım");
 
             string full = Run("tap album_s01_v2.jpg");
@@ -79,7 +71,7 @@ namespace ObtaRel.Tests
         [Fact]
         public void AlbumMessageSendRefusesEmptyTextAndCancelSendsNothing()
         {
-            OpenTaskList();
+            TaskList();
             Run("tap Düğün Albümü Ön Tasarım");
 
             Assert.Contains("ALERT Dikkat: Mesaj Yazınız [Tamam]", Run("tap Mesaj Gönder"));
@@ -98,7 +90,7 @@ namespace ObtaRel.Tests
         [Fact]
         public void ZoomKeepsScaleAtLeastOnePansWithinScaledBoundsAndFirstTapCloses()
         {
-            OpenTaskList();
+            TaskList();
             Run("tap Duvar Tablosu 50x70", "tap dugun02.jpg");
 
             string shrunk = Run("pinch 0.5");

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -80,11 +81,21 @@ namespace ObtaRel.Tests
             return screen;
         }
 
+        // The screen's lines without their indentation.
+        protected static string[] Lines(string screen) => screen.Split('\n').Select(line => line.Trim()).ToArray();
+
         // Launches the app and logs the seed's active customer in: the appointments list.
         protected string LogIn()
         {
             Launch();
             return Run("tap login.png", "type 1 = ayse", "type 2 = 1234", "tap GİRİŞ YAP");
+        }
+
+        // Logs in and opens the first appointment's task list.
+        protected string TaskList()
+        {
+            LogIn();
+            return Run("tap Düğün Çekimi", "tap Fotoğraf Seç");
         }
 
         public void Dispose()

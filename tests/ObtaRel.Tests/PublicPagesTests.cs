@@ -8,9 +8,6 @@ namespace ObtaRel.Tests
     {
         const string Refused = "ALERT Dikkat: Adınızı, Telefonunuzu ve Mesajınızı Boş Bırakmayınız [Tamam]";
 
-        // The screen's lines without their indentation.
-        static string[] Lines(string screen) => screen.Split('\n').Select(line => line.Trim()).ToArray();
-
         string Menu(string button)
         {
             Launch();

@@ -1,6 +1,3 @@
-using System;
-using Android;
-using Gallery1.Droid;
 using Xunit;
 
 namespace ObtaRel.Tests
