@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -68,7 +69,12 @@ namespace ObtaRel.Tests
         protected readonly StudioApi Api = new StudioApi();
         protected readonly Phone Phone = new Phone();
 
-        protected PhoneTest() => Environment.SetEnvironmentVariable("STUDIO_API_URL", Api.Url);
+        protected PhoneTest()
+        {
+            Environment.SetEnvironmentVariable("STUDIO_API_URL", Api.Url);
+            // The dates on screen are asserted as the invariant culture writes them.
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+        }
 
         protected string Launch() => Phone.Launch(typeof(SplashActivity).Assembly);
 
