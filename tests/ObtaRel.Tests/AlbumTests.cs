@@ -11,13 +11,14 @@ namespace ObtaRel.Tests
             TaskList();
 
             string screen = Run("tap Duvar Tablosu 50x70");
+            string[] lines = Lines(screen);
 
-            Assert.Contains("Duvar Tablosu 50x70", Lines(screen));
-            Assert.Contains("(dugun02.jpg)", Lines(screen));
-            Assert.Contains("Yüzükler", Lines(screen));
-            Assert.Contains("(dugun05.jpg)", Lines(screen));
-            Assert.Contains("Gün Batımı", Lines(screen));
-            Assert.Contains("2 Fotoğraf Listelendi", Lines(screen));
+            Assert.Contains("Duvar Tablosu 50x70", lines);
+            Assert.Contains("(dugun02.jpg)", lines);
+            Assert.Contains("Yüzükler", lines);
+            Assert.Contains("(dugun05.jpg)", lines);
+            Assert.Contains("Gün Batımı", lines);
+            Assert.Contains("2 Fotoğraf Listelendi", lines);
             foreach (string other in new[] { "dugun01", "dugun03", "dugun04", "dugun06", "dugun07", "dugun08" })
                 Assert.DoesNotContain(other, screen);
         }
@@ -27,18 +28,18 @@ namespace ObtaRel.Tests
         {
             TaskList();
 
-            string album = Run("tap Düğün Albümü Ön Tasarım");
+            string[] album = Lines(Run("tap Düğün Albümü Ön Tasarım"));
 
-            Assert.Contains("Düğün Albümü Ön Tasarım", Lines(album));
-            Assert.Contains("Sayfa :  1-2", Lines(album));
-            Assert.Contains("(album_s01.jpg)-Yükleme Tarihi:10/07/2026 11:05", Lines(album));
-            Assert.Contains("Güncelleme (album_s01_v2.jpg)-Yükleme Tarihi:15/07/2026 16:40", Lines(album));
-            Assert.Contains("Sayfa :  5-6", Lines(album));
-            Assert.Contains("(album_s03.jpg)", Lines(album));
-            Assert.Contains("Merhaba, ilk sayfadaki fotoğraf biraz daha aydınlık olabilir mi?", Lines(album));
-            Assert.Contains("localhost", Lines(album));
-            Assert.Contains("Tabii, düzenlenmiş hali yüklendi. Onayınızı bekliyoruz.", Lines(album));
-            Assert.Contains("Çok güzel olmuş, teşekkürler!", Lines(album));
+            Assert.Contains("Düğün Albümü Ön Tasarım", album);
+            Assert.Contains("Sayfa :  1-2", album);
+            Assert.Contains("(album_s01.jpg)-Yükleme Tarihi:10/07/2026 11:05", album);
+            Assert.Contains("Güncelleme (album_s01_v2.jpg)-Yükleme Tarihi:15/07/2026 16:40", album);
+            Assert.Contains("Sayfa :  5-6", album);
+            Assert.Contains("(album_s03.jpg)", album);
+            Assert.Contains("Merhaba, ilk sayfadaki fotoğraf biraz daha aydınlık olabilir mi?", album);
+            Assert.Contains("localhost", album);
+            Assert.Contains("Tabii, düzenlenmiş hali yüklendi. Onayınızı bekliyoruz.", album);
+            Assert.Contains("Çok güzel olmuş, teşekkürler!", album);
 
             Assert.Contains("ALERT Gönder: Mesaj Gönderilecek emin misiniz ? [Gönder] [Vazgeç]",
                 Run("type 1 = Kapak rengi uygun", "tap Mesaj Gönder"));
