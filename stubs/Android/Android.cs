@@ -27,6 +27,11 @@ namespace Android.App
         public void StartActivity(Type type) => Phone.Current.Looper.Post(_ => Start(type), null);
 
         internal static void Start(Type type) => ((Activity)Activator.CreateInstance(type)).OnCreate(null);
+
+        // The phone keeps no back stack of activities, so there is nothing to leave.
+        public void Finish()
+        {
+        }
     }
 }
 

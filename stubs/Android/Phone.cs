@@ -10,6 +10,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -110,7 +111,19 @@ namespace Android
         {
             if (element is VisualElement visual)
                 visual.IsPlatformEnabled = true;
+            if (element is ListView list && !rowsKnown.TryGetValue(list, out _))
+            {
+                ITemplatedItemsList<Cell> cells = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
+                var known = new StrongBox<int>(cells.Count);
+                rowsKnown.Add(list, known);
+                cells.CollectionChanged += (sender, e) => known.Value = cells.Count;
+            }
         }
+
+        // As the platform's native list: it learns of its rows from the change notices of its items
+        // (a new source, or a row added to an observable one), so a row added later to a plain list
+        // is not shown.
+        static readonly ConditionalWeakTable<ListView, StrongBox<int>> rowsKnown = new ConditionalWeakTable<ListView, StrongBox<int>>();
 
         string Screen()
         {
@@ -283,7 +296,8 @@ namespace Android
                     case ListView list:
                         Add(list, depth, zoom == "" ? null : zoom.Trim());
                         ITemplatedItemsList<Cell> cells = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
-                        for (int row = 0; row < cells.Count; row++)
+                        int rows = rowsKnown.TryGetValue(list, out StrongBox<int> known) ? Math.Min(known.Value, cells.Count) : cells.Count;
+                        for (int row = 0; row < rows; row++)
                         {
                             Cell cell = cells[row];
                             int index = row;

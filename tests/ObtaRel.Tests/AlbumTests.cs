@@ -23,6 +23,20 @@ namespace ObtaRel.Tests
                 Assert.DoesNotContain(other, screen);
         }
 
+        // The task's photo list ends with a comma; one photo's file name holds an escaped space.
+        [Fact]
+        public void FinishedTaskWithATrailingCommaOpensItsPhotoWithAnEscapedName()
+        {
+            LogIn();
+            string[] screen = Lines(Run("tap Nişan Çekimi", "tap Fotoğraf Seç", "tap Kolaj Baskı 50x50"));
+
+            Assert.Contains("3 Fotoğraf Listelendi", screen);
+            Assert.Contains("(sahil yuruyusu.jpg)", screen);
+            string[] full = Lines(Run("tap sahil yuruyusu.jpg"));
+            Assert.Contains("Sahil Yürüyüşü", full);
+            Assert.DoesNotContain("3 Fotoğraf Listelendi", full);
+        }
+
         [Fact]
         public void J20_AlbumShowsPagesVersionsAndMessagesAndSendsOne()
         {

@@ -16,6 +16,20 @@ namespace ObtaRel.Tests
             Assert.Contains("- Düğün Çekimi | ", list);
         }
 
+        // selin's password has a '#'; her appointment's shoot type is not in the shoot type list.
+        [Fact]
+        public void PasswordIsSentWholeAndAnUnknownShootTypeIsLeftBlank()
+        {
+            Launch();
+            string list = Run("tap login.png", "type 1 = selin", "type 2 = gizli#9", "tap GİRİŞ YAP");
+
+            Assert.Contains("- Durum: Çekim Yapıldı | Çekim Tarihi: 03/10/2026 12:00", Lines(list));
+            Assert.Contains("[Randevu Bilgisi]", Lines(Run("tap Çekim Tarihi: 03/10/2026 12:00")));
+            string details = Run("tap Randevu Bilgisi");
+            Assert.Contains("- Çekim Tarihi | 03/10/2026 12:00", Lines(details));
+            Assert.Contains("- Çekim Türü", Lines(details));
+        }
+
         [Fact]
         public void LoginRefusesEmptyFieldsWrongPasswordAndInactiveCustomer()
         {
@@ -54,6 +68,21 @@ namespace ObtaRel.Tests
             string home = Run("tap exit.png", "tap Çıkış Yap");
             Assert.DoesNotContain("Randevularım", home);
             Assert.Contains("(banner.jpg)", home);
+        }
+
+        [Fact]
+        public void ExitWithTheServerGoneShowsTheCarouselWithAnAlert()
+        {
+            LogIn();
+            Api.Dispose();
+
+            string home = Run("tap exit.png", "tap Çıkış Yap");
+
+            Assert.False(Phone.Crashed, home);
+            Assert.Contains("ALERT Hata: Bir Hata Oluştu, İnternet Bağlantınızı Kontrol Ediniz [Tamam]", Lines(home));
+            home = Run("tap Tamam");
+            Assert.DoesNotContain("ALERT", home);
+            Assert.DoesNotContain("Randevularım", home);
         }
 
         // ayse's appointments show cekilmedi, yuklendi and tamamlandi (J11); zeynep's the other codes.
@@ -114,6 +143,21 @@ namespace ObtaRel.Tests
         }
 
         [Fact]
+        public void AppointmentDetailsWithTheServerGoneShowAnAlertThenTheirRows()
+        {
+            LogIn();
+            Run("tap Düğün Çekimi");
+            Api.Dispose();
+
+            string details = Run("tap Randevu Bilgisi");
+            Assert.False(Phone.Crashed, details);
+            Assert.Contains("ALERT Hata: Bir Hata Oluştu, İnternet Bağlantınızı Kontrol Ediniz [Tamam]", Lines(details));
+            details = Run("tap Tamam");
+            Assert.Contains("- Randevu Durumu | Fotoğraflar Yüklendi", Lines(details));
+            Assert.Contains("- Çekim Türü", Lines(details));
+        }
+
+        [Fact]
         public void J14_PaymentsShowThePricesPaymentsAndPaidAndUnpaidPromises()
         {
             LogIn();
@@ -127,6 +171,21 @@ namespace ObtaRel.Tests
             Assert.Contains("- Ödeme Yapıldı | 1500 | Ödeme Tarihi: 13/06/2026 20:00 | Açıklama: Çekim günü nakit ödeme", payments);
             Assert.Contains("- Ödeme Sözü Verildi | 2000 | Ödendi: 30/06/2026 15:20 | İkinci taksit", payments);
             Assert.Contains("- Ödeme Sözü Verildi | 2600 | Ödenmedi: 15/01/2027 12:00 | Albüm teslimi öncesi son taksit", payments);
+            // Paid unknown (null), and no description.
+            Assert.Contains("- Ödeme Sözü Verildi | 500 | Ödenmedi: 01/09/2026 12:00 | Ek baskı ödemesi", payments);
+            Assert.Contains("- Ödeme Sözü Verildi | 750 | Ödenmedi: 01/10/2026 12:00\n", payments);
+        }
+
+        [Fact]
+        public void PaymentsArrivingAfterThePromisesStillShow()
+        {
+            LogIn();
+            string payments;
+            using (SlowResponses(uri => uri.AbsolutePath.EndsWith("/OdemeleriGetir")))
+                payments = Run("tap Düğün Çekimi", "tap Ödeme Bilgisi");
+
+            Assert.Contains("- Ödeme Yapıldı | 2000 | Ödeme Tarihi: 10/03/2026 12:00 | Açıklama: Kapora", payments);
+            Assert.Contains("- Ödeme Sözü Verildi | 2000 | Ödendi: 30/06/2026 15:20 | İkinci taksit", payments);
         }
 
         [Fact]

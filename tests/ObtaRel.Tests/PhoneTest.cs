@@ -5,6 +5,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
 using System.Threading;
 using Android;
@@ -104,10 +105,67 @@ namespace ObtaRel.Tests
             return Run("tap Düğün Çekimi", "tap Fotoğraf Seç");
         }
 
+        // As a slow network would: the response to each request of the app that slow picks out
+        // when it is sent (in the order the app sends them) arrives 1.5 s late.
+        protected static IDisposable SlowResponses(Func<Uri, bool> slow) => new SlowNetwork(slow);
+
         public void Dispose()
         {
             Phone.Dispose();
             Api.Dispose();
+        }
+    }
+
+    // Listens to HttpClient's diagnostic events: a request is picked at its start, and its response is
+    // held back at its stop, on the network thread, so the app's UI thread runs on meanwhile.
+    sealed class SlowNetwork : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>, IDisposable
+    {
+        readonly Func<Uri, bool> slow;
+        readonly HashSet<HttpRequestMessage> held = new HashSet<HttpRequestMessage>();
+        readonly List<IDisposable> subscriptions = new List<IDisposable>();
+
+        public SlowNetwork(Func<Uri, bool> slow)
+        {
+            this.slow = slow;
+            lock (subscriptions)
+                subscriptions.Add(DiagnosticListener.AllListeners.Subscribe(this));
+        }
+
+        public void OnNext(DiagnosticListener listener)
+        {
+            if (listener.Name == "HttpHandlerDiagnosticListener")
+                lock (subscriptions)
+                    subscriptions.Add(listener.Subscribe(this));
+        }
+
+        public void OnNext(KeyValuePair<string, object> e)
+        {
+            if (!(e.Value?.GetType().GetProperty("Request")?.GetValue(e.Value) is HttpRequestMessage request))
+                return;
+            bool hold = false;
+            lock (held)
+            {
+                if (e.Key == "System.Net.Http.HttpRequestOut.Start" && slow(request.RequestUri))
+                    held.Add(request);
+                else if (e.Key == "System.Net.Http.HttpRequestOut.Stop")
+                    hold = held.Remove(request);
+            }
+            if (hold)
+                Thread.Sleep(1500);
+        }
+
+        public void OnCompleted()
+        {
+        }
+
+        public void OnError(Exception error)
+        {
+        }
+
+        public void Dispose()
+        {
+            lock (subscriptions)
+                subscriptions.ForEach(s => s.Dispose());
         }
     }
 }

@@ -75,6 +75,20 @@ namespace ObtaRel.Tests
         }
 
         [Fact]
+        public void PortfolioWithTheServerGoneShowsAnAlertOnItsPage()
+        {
+            Launch();
+            Run("tap menu.png");
+            Api.Dispose();
+
+            string screen = Run("tap Portfolio");
+
+            Assert.False(Phone.Crashed, screen);
+            Assert.Contains("ALERT Hata: Bir Hata Oluştu, İnternet Bağlantınızı Kontrol Ediniz [Tamam]", Lines(screen));
+            Assert.Contains("[Portfolio]", Lines(Run("tap Tamam", "tap back.png")));
+        }
+
+        [Fact]
         public void PortfolioItemWithAVideoKeepsItsLastRowOfThumbnails()
         {
             Launch();

@@ -495,7 +495,19 @@ namespace Gallery1.Musteri
                 Aspect = Aspect.AspectFill,
             };
             Provider.ServiceManager manager = new Provider.ServiceManager();
-            foreach (Models.AyarlarModel model in await manager.AyarlariGetir(1))
+            IEnumerable<Models.AyarlarModel> ayarlar;
+            // The constructor's catch cannot see a failed request, since this method is async
+            // void, so it is reported here.
+            try
+            {
+                ayarlar = await manager.AyarlariGetir(1);
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("Hata", "Bir Hata Oluştu, İnternet Bağlantınızı Kontrol Ediniz", "Tamam");
+                return;
+            }
+            foreach (Models.AyarlarModel model in ayarlar)
             {
                 // If the service returns several settings records, the last one wins.
                 ayarlarModel_ = model;
@@ -573,7 +585,16 @@ namespace Gallery1.Musteri
 
         private async void PortfoliolariGetir()
         {
-           IEnumerable<Models.PortfolioKategoriModel> portfolioTurleri = await src.PortfolioTurleriGetir();
+           IEnumerable<Models.PortfolioKategoriModel> portfolioTurleri;
+            try
+            {
+                portfolioTurleri = await src.PortfolioTurleriGetir();
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("Hata", "Bir Hata Oluştu, İnternet Bağlantınızı Kontrol Ediniz", "Tamam");
+                return;
+            }
 
             portfolioTurleri_model_ = portfolioTurleri.ToList();
 
@@ -694,7 +715,16 @@ namespace Gallery1.Musteri
             StackLayout stak_satir = new StackLayout() { HorizontalOptions = LayoutOptions.Start, Padding = new Thickness(5, 0, 5, 5) };
             stak_satir.Orientation = StackOrientation.Horizontal;
 
-            IEnumerable<Models.BackgroundImagesModel> model = await manager.BackgroundImagesMainGetir();
+            IEnumerable<Models.BackgroundImagesModel> model;
+            try
+            {
+                model = await manager.BackgroundImagesMainGetir();
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("Hata", "Bir Hata Oluştu, İnternet Bağlantınızı Kontrol Ediniz", "Tamam");
+                return;
+            }
            
 
             int foto_sayisi_endex = 1;
@@ -858,7 +888,17 @@ namespace Gallery1.Musteri
 
         private async void AyarlariYukle()
         {
-            foreach (Models.AyarlarModel model in await src.AyarlariGetir(1))
+            IEnumerable<Models.AyarlarModel> ayarlar;
+            try
+            {
+                ayarlar = await src.AyarlariGetir(1);
+            }
+            catch (Exception)
+            {
+                // FotograflariYukle asks for the same settings and reports the failure.
+                return;
+            }
+            foreach (Models.AyarlarModel model in ayarlar)
             {
 
                 bool platform = Device.RuntimePlatform == "Android";
@@ -951,7 +991,16 @@ namespace Gallery1.Musteri
         {
             Provider.ServiceManager manager = new Provider.ServiceManager();
 
-            IEnumerable<Models.AyarlarModel> ayarlarList = await manager.AyarlariGetir(1);
+            IEnumerable<Models.AyarlarModel> ayarlarList;
+            try
+            {
+                ayarlarList = await manager.AyarlariGetir(1);
+            }
+            catch (Exception)
+            {
+                // FotograflariYukle asks for the same settings and reports the failure.
+                return;
+            }
             string fotoYolu_Appİcon = "";
 
             foreach (Models.AyarlarModel ayarlar in ayarlarList)

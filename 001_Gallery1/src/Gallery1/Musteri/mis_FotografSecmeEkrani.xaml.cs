@@ -198,15 +198,16 @@ namespace Gallery1.Musteri
                 };
                 lbl_fotoAdi.BackgroundColor = Color.FromHex(model_ayarlar_.color_background);
                 lbl_fotoAdi.TextColor = Color.FromHex(model_ayarlar_.appYaziRengi);
-                lbl_fotoAdi.Opacity = 60;
+                lbl_fotoAdi.Opacity = 0.6;
                 relativeLayout.Children.Add(view: lbl_fotoAdi,
                     xConstraint: Constraint.Constant(0),
                     yConstraint: Constraint.Constant(Size - 20));
 
                 gridAktivite.Children.Add(relativeLayout, 0, 0);
-                string[] textTip = foto.Split('?');
+                string[] textTip = new Uri(foto).ToString().Split('?');
                 // The link is stored without its query string so taps can look up the name
-                // regardless of the size parameters.
+                // regardless of the size parameters, and as the image's Uri writes it, since taps
+                // read it back from there.
                 FotografLinkveAdiModel veri = new FotografLinkveAdiModel { fotoAdi = row.FotografAdi, fotoLink = textTip[0].ToString() };
                 List_fotoAdiveLink.Add(veri);
                 list_Allimages.Add(dataImage);

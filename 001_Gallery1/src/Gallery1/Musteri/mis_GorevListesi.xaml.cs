@@ -49,6 +49,12 @@ namespace Gallery1.Musteri
         }
         private async void YeniAlbumModeliSec(object sender, SelectedItemChangedEventArgs e)
         {
+            if (e.SelectedItem == null)
+            {
+                return;
+            }
+            // The row is unselected, so tapping it again opens the picker again.
+            ((ListView)sender).SelectedItem = null;
             await Navigation.PushModalAsync(new ObtaRel.Musteri.v2_albumModeliSec(model_ayarlar_, _randevu, model_kullaniciMusteri));
         }
         private async void AlbumModelleriYukle(ObtaRel.Models.RandevuModel randevu)

@@ -210,7 +210,7 @@ namespace Gallery1.Musteri
                 lblAlbumSiraNo.FontSize = Device.GetNamedSize(NamedSize.Large, typeof(Label));
                 lblAlbumSiraNo.TextColor = Color.FromHex(ayarlar.appYaziRengi);
                 lblAlbumSiraNo.FontAttributes = FontAttributes.Bold;
-                lblAlbumSiraNo.FontAttributes = FontAttributes.Italic;
+                lblAlbumSiraNo.FontAttributes |= FontAttributes.Italic;
                 stk_albumFoto.Children.Add(lblAlbumSiraNo);
 
                 // Every original and update image gets its own tap recognizer, and all of them
@@ -309,9 +309,9 @@ namespace Gallery1.Musteri
 
         private async void btn_mesaj_Clicked(object sender, EventArgs e)
         {
-            // The button stays disabled while the dialogs are open so repeated taps cannot queue
-            // several sends. It is re-enabled on every path, including an empty message or a
-            // cancel.
+            // The button stays disabled while the dialogs are open and the message is saved, so
+            // repeated taps cannot queue several sends. It is re-enabled on every path, including
+            // an empty message or a cancel.
             btn_mesaj.IsEnabled = false;
             btn_mesaj.Text = "İşlem Yapılıyor, Bekleyiniz...";
             // Only null or empty text is rejected; text made only of spaces still gets through.
@@ -324,7 +324,7 @@ namespace Gallery1.Musteri
                 bool secim = await DisplayAlert("Gönder", "Mesaj Gönderilecek emin misiniz ?", "Gönder", "Vazgeç");
                 if (secim == true)
                 {
-                    MesajiKaydet(txt_mesaj.Text.ToString());
+                    await MesajiKaydet(txt_mesaj.Text.ToString());
                 }
             }
             btn_mesaj.IsEnabled = true;
@@ -332,10 +332,10 @@ namespace Gallery1.Musteri
         }
 
         /// <summary>
-        /// Saves the message, then sends the studio a notification that carries the album, the
-        /// appointment and the message text.
+        /// Saves the message, then, once it is saved, sends the studio a notification that carries
+        /// the album, the appointment and the message text.
         /// </summary>
-        async void MesajiKaydet(string mesaj)
+        async System.Threading.Tasks.Task MesajiKaydet(string mesaj)
         {
             var albummesaj = new AlbumMesajlariModel
             {
@@ -361,9 +361,11 @@ namespace Gallery1.Musteri
                 randevuID = AlbumModelim.RandevuID,
                 turu = "AlbumOnay"
             };
-            await manager.InsertMesajBildirim(bildirimModel);
-            // The insert result is checked only after the notification has been sent, so the
-            // notification goes out whether or not the save succeeded.
+            // The studio is notified only of a message that was saved.
+            if (boolMesaj.Result == true)
+            {
+                await manager.InsertMesajBildirim(bildirimModel);
+            }
             if (boolMesaj.Result == false)
             {
                 await DisplayAlert("Hata", "Bir Hata Oluştu", "Tamam");

@@ -144,7 +144,7 @@ namespace Gallery1.Musteri {
                 RelativeLayout relayout = new RelativeLayout();
                 lbl1.BackgroundColor = Color.FromHex(model_ayarlar_.color_background);
                 lbl1.TextColor = Color.FromHex(model_ayarlar_.appYaziRengi);
-                lbl1.Opacity = 60;
+                lbl1.Opacity = 0.6;
                 relayout.Children.Add(imaj1,
                                     Constraint.Constant(0),
                                     Constraint.Constant(0));

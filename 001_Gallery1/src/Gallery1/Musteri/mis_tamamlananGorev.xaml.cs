@@ -70,7 +70,7 @@ namespace Gallery1.Musteri
         {
             var data = await manager.MusteriFotograflariGet(randevuID);
             model_tumFotolar = data.ToList();
-            var items = idList.Split(',').ToList();
+            var items = idList.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
             // When the service returns no photos, neither the grid nor the count label is added.
             if (model_tumFotolar.Count != 0)
             {
@@ -78,8 +78,9 @@ namespace Gallery1.Musteri
                 foreach (var a in items)
                 {
                     // Each comma-separated entry must parse as an integer, or Convert.ToInt32
-                    // throws. Photos appear in idList order, IDs with no match are skipped, and a
-                    // repeated ID shows the photo twice.
+                    // throws; empty entries (an empty list, a trailing comma) were left out above.
+                    // Photos appear in idList order, IDs with no match are skipped, and a repeated
+                    // ID shows the photo twice.
                     int id = Convert.ToInt32(a);
                     var fndItm = model_tumFotolar.Find(i => i.FotografID == id);
                     if (fndItm != null)
@@ -105,9 +106,10 @@ namespace Gallery1.Musteri
                 foreach (var itemFoto in model_secilenFotolar)
                 {
                     // The query asks the server for a 100x100 crop. Only the part before '?'
-                    // identifies the photo in List_fotoAdiveLink.
+                    // identifies the photo in List_fotoAdiveLink, written as the image's Uri
+                    // writes it, since the tap handler reads it back from there.
                     var fullLinkWithParam = string.Format(model_ayarlar_.domainAdi + model_ayarlar_.fotoKlasorYolu + "{0}?h=100&w=100&mode=crop&autorotate.default=true", itemFoto.FotografYolu.ToString());
-                    var aksaksa = fullLinkWithParam;
+                    var aksaksa = new Uri(fullLinkWithParam).ToString();
                     var imaj = new CachedImage { Source = new UriImageSource { Uri = new Uri(fullLinkWithParam), CachingEnabled = true, CacheValidity = new TimeSpan(5, 0, 0, 0) } };
 
                     // Three equal squares across the current page width less 24 units. For
@@ -125,7 +127,7 @@ namespace Gallery1.Musteri
 
                     // The caption's top sits 30 units above the image's bottom edge, so it
                     // overlays the lower strip of the square. With picSize 112 that is y = 82.
-                    relativelayout.Children.Add(new Label { Text = itemFoto.FotografAdi, FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Label)), BackgroundColor = Color.FromHex(model_ayarlar_.color_background), TextColor = Color.FromHex(model_ayarlar_.appYaziRengi), Opacity = 60 }, Constraint.Constant(0), Constraint.Constant(picSize - 30));
+                    relativelayout.Children.Add(new Label { Text = itemFoto.FotografAdi, FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Label)), BackgroundColor = Color.FromHex(model_ayarlar_.color_background), TextColor = Color.FromHex(model_ayarlar_.appYaziRengi), Opacity = 0.6 }, Constraint.Constant(0), Constraint.Constant(picSize - 30));
 
                     // The indicator goes into the same cell before the image, so the image covers
                     // it. It spins while that image's IsLoading is true.

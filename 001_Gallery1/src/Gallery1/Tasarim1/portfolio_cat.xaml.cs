@@ -33,7 +33,7 @@ namespace Gallery1.Tasarim1
 
         /// <summary>
         /// async void, so the constructor does not wait for it and an exception thrown after the
-        /// first await bypasses the constructor's catch.
+        /// first await bypasses the constructor's catch; a failed request is reported here.
         /// </summary>
         public async void CekimTurleriYukle()
         {
@@ -41,12 +41,21 @@ namespace Gallery1.Tasarim1
           
             // Only the last settings record returned is kept; on an empty result the default
             // AyarlarModel is used.
-            foreach (var data in await scr.AyarlariGetir(1))
+            IEnumerable<PortfolioKategoriModel> kategoriler;
+            try
             {
-                ayarlar = new AyarlarModel();
-                ayarlar = data;
+                foreach (var data in await scr.AyarlariGetir(1))
+                {
+                    ayarlar = new AyarlarModel();
+                    ayarlar = data;
+                }
+                kategoriler = await scr.PortfolioTurleriGetir();
             }
-            var kategoriler = await scr.PortfolioTurleriGetir();
+            catch (Exception)
+            {
+                await DisplayAlert("Hata", "Bir Hata Oluştu, İnternet Bağlantınızı Kontrol Ediniz", "Tamam");
+                return;
+            }
             portfolioTurleri_model_ = kategoriler.ToList();
             grid_menu.BackgroundColor = Color.FromHex(ayarlar.color_menuBar.ToString());
             stak_full.BackgroundColor = Color.FromHex(ayarlar.color_background.ToString());

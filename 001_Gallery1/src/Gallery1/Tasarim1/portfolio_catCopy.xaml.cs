@@ -60,11 +60,20 @@ namespace Gallery1.Tasarim1
         }
         /// <summary>
         /// Runs without being awaited from the constructor, so the grid is added after the page is
-        /// shown; an exception from the request has no caller to reach.
+        /// shown; a failed request has no caller to reach, so it is reported here.
         /// </summary>
         public async void CekimTurleriYukle()
         {
-            var waitPortfolioKategori = await scr.PortfolioTurleriGetir();
+            IEnumerable<PortfolioKategoriModel> waitPortfolioKategori;
+            try
+            {
+                waitPortfolioKategori = await scr.PortfolioTurleriGetir();
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("Hata", "Bir Hata Oluştu, İnternet Bağlantınızı Kontrol Ediniz", "Tamam");
+                return;
+            }
             // The list is kept so the tap handler can look up the category by cover photo.
             portfolioTurleri_model_ = waitPortfolioKategori.ToList();
 

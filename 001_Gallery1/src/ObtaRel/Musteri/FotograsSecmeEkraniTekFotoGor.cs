@@ -72,7 +72,7 @@ namespace ObtaRel.Musteri
                 Text = yaziAdi,
                 BackgroundColor = Color.FromHex(ayarlar.color_background),
                 TextColor = Color.FromHex(ayarlar.appYaziRengi),
-                Opacity = 60,
+                Opacity = 0.6,
             };
 
             PinchToZoomContainer zoomContainer = new PinchToZoomContainer();

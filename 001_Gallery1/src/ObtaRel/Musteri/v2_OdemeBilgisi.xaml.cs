@@ -3,6 +3,7 @@ using Gallery1.Models;
 using Gallery1.Provider;
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -16,7 +17,7 @@ namespace ObtaRel.Musteri
         OdemeSozuModel _odemeSozu = new OdemeSozuModel();
         ServiceManager manager = new ServiceManager();
 
-        List<Odemeler> SatisList = new List<Odemeler>();
+        ObservableCollection<Odemeler> SatisList = new ObservableCollection<Odemeler>();
         /// <summary>
         /// Rows appear in insertion order: the four price rows first, then payments and promises in
         /// whichever order their loads finish adding.
@@ -63,7 +64,7 @@ namespace ObtaRel.Musteri
             var odemeSozleri = await manager.OdemeSozleriGetir(randevuID.ToString());
 
             // The one-second wait gives the payment load a chance to add its rows before the list
-            // is bound below; nothing guarantees it has finished.
+            // is bound below; rows it adds later still show, as the list is observable.
             await Task.Delay(1000);
 
             foreach (var item in odemeSozleri)
@@ -72,15 +73,16 @@ namespace ObtaRel.Musteri
                 {
                     Baslik = "Ödeme Sözü Verildi",
                     Tutar = item.Tutar.ToString(),
-                    Durum = item.OdendiMi == false ? "Ödenmedi: " + item.OdemeSozTarihi.ToString("dd/MM/yyyy HH:mm") : "Ödendi: " + Convert.ToDateTime(item.OdenmeTarihi).ToString("dd/MM/yyyy HH:mm"),
-                    Aciklama = item.Aciklama.ToString(),
+                    // Only a promise known to be paid shows as paid; an unknown (null) flag does not.
+                    Durum = item.OdendiMi != true ? "Ödenmedi: " + item.OdemeSozTarihi.ToString("dd/MM/yyyy HH:mm") : "Ödendi: " + Convert.ToDateTime(item.OdenmeTarihi).ToString("dd/MM/yyyy HH:mm"),
+                    Aciklama = item.Aciklama,
 
                 };
                 SatisList.Add(data1);
             }
            
-            // This is the only place the list is bound, so payment rows added after this point do
-            // not show unless the list is bound again.
+            // This is the only place the list is bound; payment rows added after this point show
+            // too, since SatisList reports each row it gains.
             lstViewSatis.BindingContext = SatisList;
         }
 
@@ -94,8 +96,8 @@ namespace ObtaRel.Musteri
 
 
         /// <summary>
-        /// This never binds the list; its rows only show if they are added before the payment
-        /// promise load binds.
+        /// This never binds the list; its rows show whether they are added before or after the
+        /// payment promise load binds it.
         /// </summary>
         async void OdemeleriYukle(int randevuID)
         {

@@ -72,8 +72,8 @@ namespace ObtaRel.Musteri
             btn_sozlesme.TextColor = Color.FromHex(ayarlar.appYaziRengi);
             btn_surecler.TextColor = Color.FromHex(ayarlar.appYaziRengi);
             lbl_hakkinda.TextColor = Color.FromHex(ayarlar.appSayfaBaslikRengi);
-            // The page title is the shoot type of the appointment.
-            lbl_hakkinda.Text = randevu.cekimturu.ToString();
+            // The page title is the shoot type of the appointment, empty when its type is unknown.
+            lbl_hakkinda.Text = randevu.cekimturu;
             this.stak_full.BackgroundColor = Color.FromHex(ayarlar.color_background);
             this.grid_menu.BackgroundColor = Color.FromHex(ayarlar.color_menuBar);
             this.stak_ic.BackgroundColor = Color.FromHex(ayarlar.color_background);

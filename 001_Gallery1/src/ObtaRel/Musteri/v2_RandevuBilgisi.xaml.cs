@@ -140,15 +140,25 @@ namespace ObtaRel.Musteri
 
         public async void CekimTuruGetir(int cekimTurID)
         {
-            var cekimturleri = await manager.CekimTurleriGetirGetir();
+            IEnumerable<CekimTurleriModel> cekimturleri;
+            try
+            {
+                cekimturleri = await manager.CekimTurleriGetirGetir();
+            }
+            catch (Exception)
+            {
+                // The failed request has no caller to reach, since this method is async void; it
+                // is reported, and the rows still show with the shooting type left empty.
+                await DisplayAlert("Hata", "Bir Hata Oluştu, İnternet Bağlantınızı Kontrol Ediniz", "Tamam");
+                cekimturleri = Enumerable.Empty<CekimTurleriModel>();
+            }
 
-            // Single throws if no shooting type or more than one matches the ID, and because this
-            // method is async void the exception is not observed by the caller.
-            var cekimTuru = cekimturleri.Where(x => x.CekimTurID == cekimTurID).Select(s => s.CekimTurAdi).Single();
+            // The shooting type is left empty when none matches the ID; the first is taken when
+            // several do.
+            var cekimTuru = cekimturleri.Where(x => x.CekimTurID == cekimTurID).Select(s => s.CekimTurAdi).FirstOrDefault();
             satir cekimTur = new satir { Baslik = cekimTuru, Aciklama = "Çekim Türü" };
             _satir.Add(cekimTur);
-            // The list is bound only here, once the shooting type has loaded; if that load fails,
-            // no rows are shown at all.
+            // The list is bound only here, once the shooting type has loaded or failed to.
             lstViewSatis.BindingContext = _satir;
         }
 

@@ -310,9 +310,10 @@ namespace ObtaRel.Musteri
                 {
                     try
                     {
-                        // The button label shows progress; it is not disabled, so it can still be
-                        // tapped while saving runs.
+                        // The button label shows progress, and the button is disabled, so a second
+                        // tap cannot save again while saving runs.
                         btn_kaydet.Text = "İşlem Yapılıyor, Lütfen Bekleyiniz...";
+                        btn_kaydet.IsEnabled = false;
 
                         // The cover name and date are stored as typed text; only empty values are
                         // rejected above.

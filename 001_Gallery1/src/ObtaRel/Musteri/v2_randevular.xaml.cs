@@ -43,9 +43,8 @@ namespace ObtaRel.Musteri
                 stak_full.BackgroundColor = Color.FromHex(model_ayarlar_.color_background);
                 grid_menu.BackgroundColor = Color.FromHex(model_ayarlar_.color_menuBar);
                 stak_ic.BackgroundColor = Color.FromHex(model_ayarlar_.color_background);
-                // Value throws if the customer has no RandevuID; the catch then skips the title
-                // setup that follows.
-                RandevuID = modelMusteri.RandevuID.Value;
+                // A customer with no RandevuID keeps 0, and the title setup that follows still runs.
+                RandevuID = modelMusteri.RandevuID.GetValueOrDefault();
                 lbl_hakkinda.Text = "Randevularım";
                 lbl_hakkinda.HorizontalOptions = LayoutOptions.Center;
               
@@ -120,9 +119,8 @@ namespace ObtaRel.Musteri
                 // The prefix is added after mapping, so an unknown server status still shows, as
                 // "Durum: " plus the raw value.
                 item.RandevuStatus = "Durum: " + item.RandevuStatus;
-                // First() throws when no shoot type matches the appointment's CekimTurID; the list
-                // is then never shown.
-                item.cekimturu = TurleriGetir.Where(w => w.CekimTurID == item.CekimTurID).Select(s => s.CekimTurAdi).First();
+                // The shoot type is left empty when none matches the appointment's CekimTurID.
+                item.cekimturu = TurleriGetir.Where(w => w.CekimTurID == item.CekimTurID).Select(s => s.CekimTurAdi).FirstOrDefault();
                 item.cekimtarihi = "Çekim Tarihi: " + Convert.ToDateTime(item.CekimBaslangicTarihi).ToString("dd/MM/yyyy HH:mm");
 
                 listRandevular.Add(item);

@@ -33,21 +33,28 @@ namespace Gallery1.Droid
             base.OnCreate(bundle);
             Xamarin.Forms.Forms.Init(this, bundle);
             LoadApplication(new LormeRelMobilApp_Temiz_27_10_2021.App());
-            // The status bar is only recoloured when online; offline it keeps the theme colour.
+            // The status bar is only recoloured when online; offline, or when the settings or their
+            // colour cannot be had, it keeps the theme colour.
             if (CrossConnectivity.Current.IsConnected)//eğer bağlıysa
             {
-                ServiceManager servicemanager = new ServiceManager();
-                var ayarlaricek = await servicemanager.AyarlariGetir(1);
-                IEnumerable<AyarlarModel> ayarlar;
-                ayarlar = ayarlaricek;
-                // Each settings item sets the colour again, so the last item wins.
-                foreach (var item in ayarlar) //üst bar renklendir
+                try
                 {
+                    ServiceManager servicemanager = new ServiceManager();
+                    var ayarlaricek = await servicemanager.AyarlariGetir(1);
+                    IEnumerable<AyarlarModel> ayarlar;
+                    ayarlar = ayarlaricek;
+                    // Each settings item sets the colour again, so the last item wins.
+                    foreach (var item in ayarlar) //üst bar renklendir
+                    {
 
-                    // Setting the status bar colour needs API level 21 or higher.
-                    if ((int)Android.OS.Build.VERSION.SdkInt >= 21)
-                        Window.SetStatusBarColor(Color.ParseColor(item.color_topBar));
+                        // Setting the status bar colour needs API level 21 or higher.
+                        if ((int)Android.OS.Build.VERSION.SdkInt >= 21)
+                            Window.SetStatusBarColor(Color.ParseColor(item.color_topBar));
 
+                    }
+                }
+                catch (Exception)
+                {
                 }
             }
         }

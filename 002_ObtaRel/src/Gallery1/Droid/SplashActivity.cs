@@ -15,8 +15,10 @@ namespace Gallery1.Droid
         protected override void OnCreate(Bundle bundle)
         {
             base.OnCreate(bundle);
-            // Hands over to MainActivity, which loads the shared app.
+            // Hands over to MainActivity, which loads the shared app, and leaves the back stack, so
+            // back on the app does not return to the splash.
             StartActivity(typeof(MainActivity));
+            Finish();
         }
     }
 }
