@@ -85,7 +85,7 @@ namespace ObtaRel.Tests
             Assert.DoesNotContain("Randevularım", home);
         }
 
-        // ayse's appointments show cekilmedi, yuklendi and tamamlandi (J11); zeynep's the other codes.
+        // ayse's appointments show cekilmedi, yuklendi and tamamlandi; zeynep's the other codes.
         [Fact]
         public void AppointmentStatusTextsForTheOtherCodesNullAndUnknown()
         {

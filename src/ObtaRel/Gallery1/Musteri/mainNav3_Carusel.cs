@@ -308,9 +308,9 @@ namespace Gallery1.Musteri
 
                 btn_menuyeGit.Clicked += MenuyeGit_Clicked;
 
-                grid_menu.Children.Add(icoHamb, 0, 0); // ← add this
+                grid_menu.Children.Add(icoHamb, 0, 0);
 
-                grid_menu.Children.Add(img_firmaLogo, 1, 0); // ← add this
+                grid_menu.Children.Add(img_firmaLogo, 1, 0);
 
                 grid_menu.Children.Add(img_login, 2, 0);
 
@@ -318,7 +318,7 @@ namespace Gallery1.Musteri
                 TapGestureRecognizer g1 = new TapGestureRecognizer();
                 g1.NumberOfTapsRequired = 1;
                 g1.Tapped += TapGestureRecognizer_Tapped;
-                img_login.GestureRecognizers.Add(g1); // ← add this
+                img_login.GestureRecognizers.Add(g1);
 
                 stak_menu.Children.Add(grid_menu);
 
@@ -785,8 +785,8 @@ namespace Gallery1.Musteri
 
                 // The spinner is bound to the image's IsLoading and placed under it in the same
                 // cell.
-                grid_ries.Children.Add(loading, 0, 0); // ← add this
-                grid_ries.Children.Add(image, 0, 0); // ← add this
+                grid_ries.Children.Add(loading, 0, 0);
+                grid_ries.Children.Add(image, 0, 0);
 
                 list_Allimages.Add(image);
 
@@ -1046,10 +1046,10 @@ namespace Gallery1.Musteri
                 };
                 // Children in the same cell stack in insertion order: the background photo, then
                 // the tinted layer, then the login form on top.
-                gridFull.Children.Add(image, 0, 0); // ← add this
-                gridFull.Children.Add(stopacity, 0, 0); // ← add this
+                gridFull.Children.Add(image, 0, 0);
+                gridFull.Children.Add(stopacity, 0, 0);
 
-                gridFull.Children.Add(login_stakFull, 0, 0); // ← add this
+                gridFull.Children.Add(login_stakFull, 0, 0);
 
 
                 contentLogin.Content = gridFull;
