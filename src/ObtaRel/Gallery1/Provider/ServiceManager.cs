@@ -22,7 +22,7 @@ namespace Gallery1.Provider
             return client;
         }
 
-        public async Task<IEnumerable<AlbumModelleriFotograflariModel>> AlbumModeliFotograflariGetirr()
+        public async Task<IEnumerable<AlbumModelleriFotograflariModel>> AlbumModeliFotograflariGetir()
         {
             try
             {
@@ -339,7 +339,7 @@ namespace Gallery1.Provider
             }
         }
 
-        public async Task<IEnumerable<CekimTurleriModel>> CekimTurleriGetirGetir()
+        public async Task<IEnumerable<CekimTurleriModel>> CekimTurleriGetir()
         {
             try
             {

@@ -128,7 +128,7 @@ namespace Gallery1.Tasarim1
         /// </summary>
         async void CekimTurleriniYukle()
         {
-            var cekimTurleri = await manager.CekimTurleriGetirGetir();
+            var cekimTurleri = await manager.CekimTurleriGetir();
             pck_cekimTuru.ItemDisplayBinding = new Binding("CekimTurAdi");
             pck_cekimTuru.ItemsSource = cekimTurleri.ToList();
         }

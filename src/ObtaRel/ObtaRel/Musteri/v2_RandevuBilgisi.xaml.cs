@@ -143,7 +143,7 @@ namespace ObtaRel.Musteri
             IEnumerable<CekimTurleriModel> cekimturleri;
             try
             {
-                cekimturleri = await manager.CekimTurleriGetirGetir();
+                cekimturleri = await manager.CekimTurleriGetir();
             }
             catch (Exception)
             {

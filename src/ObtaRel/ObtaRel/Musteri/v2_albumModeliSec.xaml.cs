@@ -61,7 +61,7 @@ namespace ObtaRel.Musteri
         private async void YukleAlbumModelleri(Gallery1.Models.AyarlarModel _ayarlar)
         {
 
-            var liste_AlbumModelleriFotograflari = await manager.AlbumModeliFotograflariGetirr();
+            var liste_AlbumModelleriFotograflari = await manager.AlbumModeliFotograflariGetir();
 
             var result = liste_AlbumModelleriFotograflari;
 

@@ -80,7 +80,7 @@ namespace ObtaRel.Musteri
         {
             var randevular = await manager.RandevulariGetir(musteriID);
 
-            var TurleriGetir = await manager.CekimTurleriGetirGetir();
+            var TurleriGetir = await manager.CekimTurleriGetir();
 
 
             foreach (var item in randevular)
