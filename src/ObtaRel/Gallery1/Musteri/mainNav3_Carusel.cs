@@ -344,11 +344,11 @@ namespace Gallery1.Musteri
 
                 btn_anaSayfa.Clicked += AnaSayfayaGit;
                 btn_portfolio.Clicked += btn_portfolyoClick;
-                btn_paketler.Clicked += paket_Clickled;
+                btn_paketler.Clicked += paket_Clicked;
                 btn_blog.Clicked += btn_blog_Clicked;
                 btn_iletisim.Clicked += iletisim_Clicked;
                 btn_girisYap.Clicked += girisYap_Clicked;
-                btn_hakkimizda.Clicked += hakkimizda_CLicked;
+                btn_hakkimizda.Clicked += hakkimizda_Clicked;
 
 
                 stak_ANA.Children.Add(btn_anaSayfa);
@@ -461,7 +461,7 @@ namespace Gallery1.Musteri
             await Task.Delay(2500);
         }
 
-        private async void hakkimizda_CLicked(object sender, EventArgs e)
+        private async void hakkimizda_Clicked(object sender, EventArgs e)
         {
             await Navigation.PushModalAsync(new hakkimizda(ayarlarModel_));
         }
@@ -619,8 +619,8 @@ namespace Gallery1.Musteri
 
             // One recognizer is shared by all category cards; the handler tells them apart through
             // sender.
-            TapGestureRecognizer gameTap = new TapGestureRecognizer();
-            gameTap.Tapped += OnTapGestureRecognizerTappedPortfolio;
+            TapGestureRecognizer tapGestureRecognizer = new TapGestureRecognizer();
+            tapGestureRecognizer.Tapped += OnTapGestureRecognizerTappedPortfolio;
             int satir = 0, stun = 0;
             
 
@@ -653,7 +653,7 @@ namespace Gallery1.Musteri
                     Padding = 5,
                     Spacing = 2,
                 };
-                stackLayout.GestureRecognizers.Add(gameTap);
+                stackLayout.GestureRecognizers.Add(tapGestureRecognizer);
 
 
                 ActivityIndicator loading = new ActivityIndicator { Color = new Color(0.5) };
@@ -736,26 +736,26 @@ namespace Gallery1.Musteri
                 // Each thumbnail is a square a third of the page width minus 24. For example, a
                 // 384-wide page gives (384 - 24) / 3 = 120. The same number is used as the
                 // requested view size and as the server crop size in the query string.
-                int setkacheHeightWith = Convert.ToInt32(((Application.Current.MainPage.Width) - 24) / 3);
+                int resimBoyut = Convert.ToInt32(((Application.Current.MainPage.Width) - 24) / 3);
 
                 // The server is asked for a cropped square of the exact display size, so it
                 // returns a small image instead of the full photo.
-                string fotoYol = string.Format(ayarlarModel_.domainAdi + ayarlarModel_.fotoKlasorYolu + "{0}?h=" + setkacheHeightWith + "&w=" + setkacheHeightWith + "&mode=crop", fotograf.fotoYol.ToString());
+                string fotoYol = string.Format(ayarlarModel_.domainAdi + ayarlarModel_.fotoKlasorYolu + "{0}?h=" + resimBoyut + "&w=" + resimBoyut + "&mode=crop", fotograf.fotoYol.ToString());
                 // This overwrites fotoYol on the model with the full sized address.
                 fotograf.fotoYol = fotoYol;
                 CachedImage image = new CachedImage()
                 {
-                    WidthRequest = setkacheHeightWith,
-                    HeightRequest = setkacheHeightWith,
+                    WidthRequest = resimBoyut,
+                    HeightRequest = resimBoyut,
                     Source = fotoYol,
 
                 };
 
 
-                TapGestureRecognizer gameTap = new TapGestureRecognizer();
-                gameTap.NumberOfTapsRequired = 1;
-                gameTap.Tapped += OnTapGestureRecognizerTapped;
-                image.GestureRecognizers.Add(gameTap);
+                TapGestureRecognizer tapGestureRecognizer = new TapGestureRecognizer();
+                tapGestureRecognizer.NumberOfTapsRequired = 1;
+                tapGestureRecognizer.Tapped += OnTapGestureRecognizerTapped;
+                image.GestureRecognizers.Add(tapGestureRecognizer);
 
                 // The spinner color comes from appSayfaBaslikRengi, so it follows the app's title
                 // color.
@@ -963,7 +963,7 @@ namespace Gallery1.Musteri
             await Navigation.PushModalAsync(new iletisim(ayarlarModel_));
         }
 
-        private async void paket_Clickled(object sender, EventArgs e)
+        private async void paket_Clicked(object sender, EventArgs e)
         {
             await Navigation.PushModalAsync(new paketler(ayarlarModel_));
         }
@@ -1001,13 +1001,13 @@ namespace Gallery1.Musteri
                 // FotograflariYukle asks for the same settings and reports the failure.
                 return;
             }
-            string fotoYolu_Appİcon = "";
+            string fotoYolu_AppIcon = "";
 
             foreach (Models.AyarlarModel ayarlar in ayarlarList)
             {
                 // The last settings record decides the login icon address, which is applied after
                 // the loop.
-                fotoYolu_Appİcon = ayarlar.domainAdi + ayarlar.fotoKlasorYolu + ayarlar.mobilLogo150x150 + "?h=150&w=150";
+                fotoYolu_AppIcon = ayarlar.domainAdi + ayarlar.fotoKlasorYolu + ayarlar.mobilLogo150x150 + "?h=150&w=150";
 
                 // Later code reads model_ayarlar: the privacy link and the settings passed on after
                 // login.
@@ -1029,9 +1029,9 @@ namespace Gallery1.Musteri
 
 
                 // Opacity arrives as a percentage and is scaled to 0–1, so 60 becomes 0.6.
-                double opacitaa = ayarlar.appLoginBGcolorOpacity / 100f;
+                double opaklik = ayarlar.appLoginBGcolorOpacity / 100f;
 
-                StackLayout stopacity = new StackLayout { BackgroundColor = Color.FromHex(ayarlar.appLoginBGcolor), Opacity = opacitaa };
+                StackLayout stopacity = new StackLayout { BackgroundColor = Color.FromHex(ayarlar.appLoginBGcolor), Opacity = opaklik };
 
                 Grid gridFull = new Grid
                 {
@@ -1096,7 +1096,7 @@ namespace Gallery1.Musteri
 
             img_iconLogin.Source = new UriImageSource
             {
-                Uri = new Uri(fotoYolu_Appİcon),
+                Uri = new Uri(fotoYolu_AppIcon),
                 CachingEnabled = true,
                 CacheValidity = new TimeSpan(5, 0, 0, 0)
             };
@@ -1185,7 +1185,7 @@ namespace Gallery1.Musteri
             return true;
         }
 
-        void abz(object t)
+        void MenuyeGit(object t)
         {
             CurrentPage = Children[0];
         }

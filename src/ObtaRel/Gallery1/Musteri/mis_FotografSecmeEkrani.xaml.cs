@@ -144,14 +144,14 @@ namespace Gallery1.Musteri
                 doubleTap.NumberOfTapsRequired = 2;
                 doubleTap.Tapped += OnTapGestureRecognizerTapped2;
                 dataImage.GestureRecognizers.Add(doubleTap);
-                var costsActivityIndicator = new ActivityIndicator
+                var activityIndicator = new ActivityIndicator
                 {
                     Color = Color.FromHex(model_ayarlar_.appSayfaBaslikRengi)
                 };
-                costsActivityIndicator.SetBinding(ActivityIndicator.IsRunningProperty, "IsLoading");
+                activityIndicator.SetBinding(ActivityIndicator.IsRunningProperty, "IsLoading");
                 // The spinner binds to the CachedImage's IsLoading, so it runs only while that
                 // image is loading.
-                costsActivityIndicator.BindingContext = dataImage;
+                activityIndicator.BindingContext = dataImage;
 
                 var gridAktivite = new Grid
                 {
@@ -167,7 +167,7 @@ namespace Gallery1.Musteri
                     new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) },
                 }
                 };
-                gridAktivite.Children.Add(costsActivityIndicator, 0, 0);
+                gridAktivite.Children.Add(activityIndicator, 0, 0);
 
                 string sec2 = string.Format(model_ayarlar_.domainAdi + model_ayarlar_.fotoKlasorYolu + "{0}", model_ayarlar_.appFotosecSecButtonImage);
                 // CommandParameter carries the FotografID. Button_Clicked_1 converts it back to

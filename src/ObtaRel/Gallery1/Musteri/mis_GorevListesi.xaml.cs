@@ -320,9 +320,9 @@ namespace Gallery1.Musteri
             var menu = (GorevModelMenu)e.SelectedItem;
             ((ListView)sender).SelectedItem = null;
 
-            List<GorevModel> midel = model.ToList();
+            List<GorevModel> tumGorevler = model.ToList();
 
-            var secilenModel = midel.Find(x => x.GorevID == menu.GorevID);
+            var secilenModel = tumGorevler.Find(x => x.GorevID == menu.GorevID);
 
             // Tasks the customer has already completed open the read-only completed view. All
             // others open the photo selection screen, which also receives the full task list.
@@ -332,7 +332,7 @@ namespace Gallery1.Musteri
             }
             else
             {
-                await Navigation.PushModalAsync(new mis_FotografSecmeEkrani(secilenModel, model_ayarlar_, midel,_randevu));
+                await Navigation.PushModalAsync(new mis_FotografSecmeEkrani(secilenModel, model_ayarlar_, tumGorevler,_randevu));
             }
         }
         async void lstViewAlbum_ItemSelected(object sender, SelectedItemChangedEventArgs e)
@@ -361,14 +361,14 @@ namespace Gallery1.Musteri
         {
             Button button = (Button)sender;
 
-            List<GorevModel> midel = model.ToList();
+            List<GorevModel> tumGorevler = model.ToList();
 
 
             // CommandParameter must hold a GorevID that parses as an int and matches a loaded
             // task.
             int gorevID = Convert.ToInt32(button.CommandParameter.ToString());
 
-            var secilenModel = midel.Find(x => x.GorevID == gorevID);
+            var secilenModel = tumGorevler.Find(x => x.GorevID == gorevID);
 
             if (secilenModel.MusteriSectimi)
             {

@@ -74,8 +74,8 @@ namespace Gallery1.Musteri
                 // Matched by source object, so setImage must share a Source with one of
                 // model_fotos; with no match the index is -1 and the indexer throws, which the
                 // catch turns into the alert.
-                int selectioIndex = model_fotos.FindIndex(i => i.Source == setImage.Source);
-                CurrentPage = this.Children[selectioIndex];
+                int selectionIndex = model_fotos.FindIndex(i => i.Source == setImage.Source);
+                CurrentPage = this.Children[selectionIndex];
                
             }
             catch (Exception e)

@@ -64,8 +64,8 @@ namespace Gallery1.Musteri {
             stak_full.BackgroundColor = Color.FromHex(model_ayarlar.color_background);
             grid_menu.BackgroundColor = Color.FromHex(model_ayarlar.color_menuBar);
 
-            var _tgr = new TapGestureRecognizer();
-            _tgr.Tapped += Button_Clicked;
+            var exitTap = new TapGestureRecognizer();
+            exitTap.Tapped += Button_Clicked;
             // Button images are cached for five days, so a changed image on the server may not
             // show until the cache expires.
             btn_exit.Source = new UriImageSource() {
@@ -75,16 +75,16 @@ namespace Gallery1.Musteri {
             };
             // The exit image is hidden in the XAML, so this tap only takes effect if it is made
             // visible.
-            btn_exit.GestureRecognizers.Add(_tgr);
+            btn_exit.GestureRecognizers.Add(exitTap);
 
-            var _tgrr = new TapGestureRecognizer();
-            _tgrr.Tapped += Button_Clicked_1;
+            var backTap = new TapGestureRecognizer();
+            backTap.Tapped += Button_Clicked_1;
             btn_back.Source = new UriImageSource() {
                 Uri = new Uri(string.Format(model_ayarlar_.domainAdi + model_ayarlar_.fotoKlasorYolu + "{0}", model_ayarlar_.appBackButtonImage)),
                 CachingEnabled = true,
                 CacheValidity = new TimeSpan(5, 0, 0, 0)
             };
-            btn_back.GestureRecognizers.Add(_tgrr);
+            btn_back.GestureRecognizers.Add(backTap);
 
             lbl_1.TextColor = Color.FromHex(model_ayarlar.appYaziRengi);
             lbl_2.TextColor = Color.FromHex(model_ayarlar.appYaziRengi);
@@ -93,9 +93,9 @@ namespace Gallery1.Musteri {
 
             lbl_baslik.TextColor = Color.FromHex(model_ayarlar.appSayfaBaslikRengi);
             #endregion
-            var tap_cicikcicikKutu = new TapGestureRecognizer();
-            tap_cicikcicikKutu.Tapped += OnTapGestureRecognizerTapped;
-            Grid cicikcicikgrd = new Grid {
+            var tap_foto = new TapGestureRecognizer();
+            tap_foto.Tapped += OnTapGestureRecognizerTapped;
+            Grid grid_fotolar = new Grid {
                 BackgroundColor = Color.Transparent,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 RowDefinitions =
@@ -126,7 +126,7 @@ namespace Gallery1.Musteri {
                 };
                 // One tap recognizer is shared by all photos. The handler tells them apart through
                 // the sender.
-                imaj1.GestureRecognizers.Add(tap_cicikcicikKutu);
+                imaj1.GestureRecognizers.Add(tap_foto);
                 #endregion
                 var yukleniyor = new ActivityIndicator {
                     Color = Color.FromHex(model_ayarlar.appYaziRengi),
@@ -154,8 +154,8 @@ namespace Gallery1.Musteri {
                                    Constraint.Constant(Item_Width - 30));
                 // The spinner is added before the photo layout in the same cell, so the photo is
                 // drawn on top and hides the spinner once it appears.
-                cicikcicikgrd.Children.Add(yukleniyor, gridSutunu, gridSatiri);
-                cicikcicikgrd.Children.Add(relayout, gridSutunu, gridSatiri);
+                grid_fotolar.Children.Add(yukleniyor, gridSutunu, gridSatiri);
+                grid_fotolar.Children.Add(relayout, gridSutunu, gridSatiri);
                 imajList.Add(imaj1);
                 gridSutunu++;
                 if (gridSutunu == 3) {
@@ -163,7 +163,7 @@ namespace Gallery1.Musteri {
                     gridSatiri++;
                 }
             }
-            stk.Children.Add(cicikcicikgrd);
+            stk.Children.Add(grid_fotolar);
             btn_onay = new Button {
                 Text = "Onayla",
                 TextColor = Color.FromHex(model_ayarlar.appYaziRengi),
@@ -181,17 +181,17 @@ namespace Gallery1.Musteri {
         /// Re-entry guard for the confirm button. A second tap while a confirmation is in progress
         /// is ignored until the guard is reset to 0 at the end of the handler.
         /// </summary>
-        int pres = 0;
+        int tiklamaSayisi = 0;
 
         private void OnTapGestureRecognizerTapped(object sender, EventArgs args) {
-            var calisandeger = (CachedImage)sender;
+            var tiklananImaj = (CachedImage)sender;
             // The image source's ToString output starts with "Uri: ". Dropping that prefix and any
             // query string leaves the bare link, which must match fotoLink exactly. Otherwise Find
             // returns null.
-            var parcalar = calisandeger.Source.ToString().Split('?');
+            var parcalar = tiklananImaj.Source.ToString().Split('?');
             var yeniYol = parcalar[0].ToString().Replace("Uri: ", "");
             var secilenFoto = List_fotoAdiveLink.Find(i => i.fotoLink == yeniYol);
-            Navigation.PushModalAsync(new ObtaRel.Musteri.FotograsSecmeEkraniTekFotoGor(calisandeger, secilenFoto.fotoAdi, model_ayarlar_));
+            Navigation.PushModalAsync(new ObtaRel.Musteri.FotograsSecmeEkraniTekFotoGor(tiklananImaj, secilenFoto.fotoAdi, model_ayarlar_));
         }
         /// <summary>
         /// Runs once per task from the constructor without being awaited. Whichever lookup finishes
@@ -205,18 +205,18 @@ namespace Gallery1.Musteri {
         public async Task<string> urunAdiGetir(int UrunID) {
             ServiceManager manager = new ServiceManager();
             IEnumerable<UrunModel> urunIsmiMD = await manager.UrunGetir(UrunID);
-            string urunAdii = "";
+            string urunAdi = "";
             // If several products come back, the last name wins. If none come back, the name stays
             // empty.
             foreach (var item in urunIsmiMD) {
-                urunAdii = item.UrunAdi;
+                urunAdi = item.UrunAdi;
             }
-            return urunAdii;
+            return urunAdi;
 
         }
         private async void Btn_onay_Clicked(object sender, EventArgs e) {
-            if (pres == 0) {
-                pres++;
+            if (tiklamaSayisi == 0) {
+                tiklamaSayisi++;
                 btn_onay.Text = "İşlem Yapılıyor, Bekleyiniz...";
                 // The button text changes before the dialog, so it shows the waiting text even if
                 // the user cancels.
@@ -250,8 +250,8 @@ namespace Gallery1.Musteri {
                             // MusteriSectimi false. Only when no such task remains is the
                             // notification and the "all selected" step sent.
                             bool varmi = false;
-                            foreach (var itemmm in model_gorev_tumu) {
-                                if (itemmm.MusteriSectimi == false) { varmi = true; }
+                            foreach (var gorev in model_gorev_tumu) {
+                                if (gorev.MusteriSectimi == false) { varmi = true; }
                             }
                             var apiModel = await manager_.MusteriBilgisiGetir(item.MusteriID);
                             foreach (var userItem in apiModel) {
@@ -260,7 +260,7 @@ namespace Gallery1.Musteri {
                                 // tasks are done.
                                 if (varmi == false) {
                                     //BildirimModel eklee
-                                    BildirimModel mBilidirim = new BildirimModel {
+                                    BildirimModel mBildirim = new BildirimModel {
                                         aciklama = userItem.MusteriAdiSoyadi + " Fotoğraf Seçme İşlemini Tamamladı",
                                         baslik = "Tüm Fotoğraflar Seçildi",
                                         eklemeTarihi = DateTime.Now,
@@ -269,7 +269,7 @@ namespace Gallery1.Musteri {
                                         mobilMi = true,
                                         okunduMu = false
                                     };
-                                    await manager_.InsertBildirim(mBilidirim);
+                                    await manager_.InsertBildirim(mBildirim);
                                     surec = new SurecModel {
                                         surecAciklama = "Tüm Fotoğrafları Seçme İşlemi Tamamlandı.",
                                         surecBaslik = "Tüm Fotoğraflar Seçildi",
@@ -290,7 +290,7 @@ namespace Gallery1.Musteri {
                 }
                 // The guard is reset both after "Vazgeç" and after the save loop, so the user can
                 // tap the button again.
-                pres = 0;
+                tiklamaSayisi = 0;
                 // The reset text is "ONAYLA", which differs from the initial "Onayla".
                 btn_onay.Text = "ONAYLA";
             }

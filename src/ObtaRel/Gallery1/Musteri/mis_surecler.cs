@@ -127,10 +127,10 @@ namespace Gallery1.Musteri
             // Newest first assumes a higher ID means a later step; the list is not sorted by
             // surecTarihi, so a step recorded out of order keeps its ID position.
             var liste = Surec.OrderByDescending(x => x.ID);
-            StackLayout korundu = new StackLayout();
+            StackLayout stak_surecler = new StackLayout();
             ScrollView srl = new ScrollView()
             {
-                Content = korundu
+                Content = stak_surecler
             };
             foreach (var lst in liste)
             {
@@ -162,7 +162,7 @@ namespace Gallery1.Musteri
                 }
                 };
 
-                var odd = new BoxView()
+                var cizgi = new BoxView()
                 {
                     BackgroundColor = Color.FromHex(ayarlar.appYaziRengi),
                     HeightRequest = 1,
@@ -172,8 +172,8 @@ namespace Gallery1.Musteri
 
                 // Each step is followed by its own one-pixel divider, so the last step also ends
                 // with a line.
-                korundu.Children.Add(sltk);
-                korundu.Children.Add(odd);
+                stak_surecler.Children.Add(sltk);
+                stak_surecler.Children.Add(cizgi);
             }
             // The scroll view is appended below the header and divider only after the await
             // completes, so an empty result still adds an empty scroll view and nothing else.

@@ -87,7 +87,7 @@ namespace Gallery1.Musteri
                         model_secilenFotolar.Add(fndItm);//sadece seçilenler eklendi.
                 }
                 //fotoğraflar item'e göre bulunup listeye ekleniyor. Liste bitince ekrana basılıyor.
-                Grid stackCol3 = new Grid
+                Grid grid_fotolar = new Grid
                 {
                     BackgroundColor = Color.Transparent,
                     HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -109,7 +109,7 @@ namespace Gallery1.Musteri
                     // identifies the photo in List_fotoAdiveLink, written as the image's Uri
                     // writes it, since the tap handler reads it back from there.
                     var fullLinkWithParam = string.Format(model_ayarlar_.domainAdi + model_ayarlar_.fotoKlasorYolu + "{0}?h=100&w=100&mode=crop&autorotate.default=true", itemFoto.FotografYolu.ToString());
-                    var aksaksa = new Uri(fullLinkWithParam).ToString();
+                    var uriLink = new Uri(fullLinkWithParam).ToString();
                     var imaj = new CachedImage { Source = new UriImageSource { Uri = new Uri(fullLinkWithParam), CachingEnabled = true, CacheValidity = new TimeSpan(5, 0, 0, 0) } };
 
                     // Three equal squares across the current page width less 24 units. For
@@ -131,9 +131,9 @@ namespace Gallery1.Musteri
 
                     // The indicator goes into the same cell before the image, so the image covers
                     // it. It spins while that image's IsLoading is true.
-                    stackCol3.Children.Add(indicator, colCount, i);
-                    stackCol3.Children.Add(relativelayout, colCount, i);
-                    string[] leftArray = aksaksa.Split('?');
+                    grid_fotolar.Children.Add(indicator, colCount, i);
+                    grid_fotolar.Children.Add(relativelayout, colCount, i);
+                    string[] leftArray = uriLink.Split('?');
                     var fotoModel = new FotografLinkveAdiModel { fotoAdi = itemFoto.FotografAdi, fotoLink = leftArray[0].ToString() };
                     List_fotoAdiveLink.Add(fotoModel);
                     colCount++;
@@ -145,7 +145,7 @@ namespace Gallery1.Musteri
                         i++;
                     }
                 }
-                stak_ic.Children.Add(stackCol3);
+                stak_ic.Children.Add(grid_fotolar);
                 //tum fotograflar basıldı
                 Label lbl_fotoToplam = new Label
                 {

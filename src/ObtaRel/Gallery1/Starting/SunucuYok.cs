@@ -12,12 +12,12 @@ namespace Gallery1.Starting
     {
         public SunucuYok()
         {
-            ServiceManager scr = new ServiceManager();
+            ServiceManager src = new ServiceManager();
             Label label = new Label
             {
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Center,
-                Text = scr.Url + " ile bağlantısı sağlanamadı"
+                Text = src.Url + " ile bağlantısı sağlanamadı"
 
             };
 

@@ -27,8 +27,8 @@ namespace Gallery1.Tasarim1
             stak_full.BackgroundColor = Color.FromHex(ayarlar.color_background.ToString());
             grid_menu.BackgroundColor = Color.FromHex(ayarlar.color_menuBar.ToString());
 
-            TapGestureRecognizer tap_settings = new TapGestureRecognizer();
-            tap_settings.Tapped += Button_Clicked_1;
+            TapGestureRecognizer tap_back = new TapGestureRecognizer();
+            tap_back.Tapped += Button_Clicked_1;
             // Back image URL is domain plus photo folder plus image name, cached for five days.
             btn_back.Source = new UriImageSource()
             {
@@ -36,7 +36,7 @@ namespace Gallery1.Tasarim1
                 CachingEnabled = true,
                 CacheValidity = new TimeSpan(5, 0, 0, 0)
             };
-            btn_back.GestureRecognizers.Add(tap_settings);
+            btn_back.GestureRecognizers.Add(tap_back);
             lbl_baslik.TextColor = Color.FromHex(ayarlar.appSayfaBaslikRengi);
             // Not awaited, so the page shows before the posts arrive.
             bloglariYukle();
@@ -48,19 +48,19 @@ namespace Gallery1.Tasarim1
         /// </summary>
         async void bloglariYukle()
         {
-            var url = await src.BloglariGetir();
+            var bloglar = await src.BloglariGetir();
             // One recognizer is shared by every row; the handler finds the row through its sender.
             TapGestureRecognizer recognizer = new TapGestureRecognizer();
 
             recognizer.Tapped += OnTapGestureRecognizerTapped;
-            Grid ll = new Grid {BackgroundColor=Color.Transparent, HorizontalOptions = LayoutOptions.FillAndExpand};
+            Grid grid = new Grid {BackgroundColor=Color.Transparent, HorizontalOptions = LayoutOptions.FillAndExpand};
 
-            ll.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
-            ll.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Auto) });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
             var r = 0;
             var c = 0;
             // An empty result leaves the grid with no rows.
-            foreach (var item in url.OrderByDescending(i => i.BlogID))
+            foreach (var item in bloglar.OrderByDescending(i => i.BlogID))
             {
                 BlogModel i2 = new BlogModel();
                 i2 = item;
@@ -69,7 +69,7 @@ namespace Gallery1.Tasarim1
                 // "x.jpg" becomes domain + "/images/x.jpg?h=100&w=100&mode=crop". The tap handler
                 // matches against this rewritten value.
                 item.KapakFotografi = string.Format(ayarlar_.domainAdi + "/images/{0}?h=100&w=100&mode=crop", item.KapakFotografi);
-                Image imagee = new Image
+                Image image = new Image
                 {
                     HeightRequest = 100,
                     WidthRequest = 100,
@@ -90,17 +90,17 @@ namespace Gallery1.Tasarim1
                                 HorizontalOptions = LayoutOptions.StartAndExpand,
                                 FontSize = Device.GetNamedSize(NamedSize.Large, typeof(Label)),
                             };
-                StackLayout ssy = new StackLayout
+                StackLayout stak_satir = new StackLayout
                 {
                     BackgroundColor = Color.Transparent,
                     Padding = new Thickness(5, 5, 5, 5),
                     Orientation = StackOrientation.Horizontal,
                     HeightRequest = 100,
                 };
-                ssy.GestureRecognizers.Add(recognizer);
-                ssy.Children.Add(imagee);
-                ssy.Children.Add(lbl_title);
-                BoxView boxx = new BoxView
+                stak_satir.GestureRecognizers.Add(recognizer);
+                stak_satir.Children.Add(image);
+                stak_satir.Children.Add(lbl_title);
+                BoxView box = new BoxView
                 {
                     HeightRequest = 1,
                     BackgroundColor = Color.FromHex(ayarlar_.appYaziRengi),
@@ -114,17 +114,17 @@ namespace Gallery1.Tasarim1
                 // Spinner runs while the thumbnail in the same cell has IsLoading set.
                 activityIndicator.SetBinding(ActivityIndicator.IsRunningProperty,
                 "IsLoading");
-                activityIndicator.BindingContext = imagee;
+                activityIndicator.BindingContext = image;
                 StackLayout stak_inner = new StackLayout
                 {
                     Children =
                     {
-                      ssy,boxx
+                      stak_satir,box
                     },
                 };
                 // Spinner and row share a cell, so the row is drawn over the spinner.
-                ll.Children.Add(activityIndicator, c, r);
-                ll.Children.Add(stak_inner, c, r);
+                grid.Children.Add(activityIndicator, c, r);
+                grid.Children.Add(stak_inner, c, r);
                 c++;
                 // With one column, every item moves to the next row.
                 if (c == 1)
@@ -133,7 +133,7 @@ namespace Gallery1.Tasarim1
                     r++;
                 }
             }
-            stak_baslik.Children.Add(ll);
+            stak_baslik.Children.Add(grid);
        }
         /// <summary>
         /// Finds the tapped post by matching the first child's image URL against the stored cover

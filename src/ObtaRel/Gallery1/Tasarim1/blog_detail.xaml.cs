@@ -57,10 +57,10 @@ namespace Gallery1.Tasarim1
             img_kapak.Aspect = Aspect.AspectFill;
             img_kapak.HorizontalOptions = LayoutOptions.FillAndExpand;
             img_kapak.VerticalOptions = LayoutOptions.Fill;
-            var imajTitak = new TapGestureRecognizer();
-            imajTitak.NumberOfTapsRequired = 1;
-            imajTitak.Tapped += TapGestureRecognizer_Tapped;
-            img_kapak.GestureRecognizers.Add(imajTitak);
+            var kapakTap = new TapGestureRecognizer();
+            kapakTap.NumberOfTapsRequired = 1;
+            kapakTap.Tapped += TapGestureRecognizer_Tapped;
+            img_kapak.GestureRecognizers.Add(kapakTap);
             // The cover is added to imajList first, so the carousel always gets it at index 0. The
             // post photos and section photos follow in the order they are placed on the page.
             // Videos are never added to this list.
@@ -81,14 +81,14 @@ namespace Gallery1.Tasarim1
 
             ServiceManager sM = new ServiceManager();
             var list = await sM.BlogMedyaGetir(blog.BlogID);
-            var stakDisKotek = new StackLayout
+            var stakDisIcerik = new StackLayout
             {
                 Spacing = 0,
                 HorizontalOptions = LayoutOptions.Start,
                 VerticalOptions = LayoutOptions.Start,
                 Orientation = StackOrientation.Horizontal
             };
-            stak_ic.Children.Add(stakDisKotek);
+            stak_ic.Children.Add(stakDisIcerik);
             var stak_satir = new StackLayout
             {
 
@@ -104,11 +104,11 @@ namespace Gallery1.Tasarim1
             {
                 if (item.foto_yolu != null)
                 {
-                    var csT = new TapGestureRecognizer
+                    var fotoTap = new TapGestureRecognizer
                     {
                         NumberOfTapsRequired = 1
                     };
-                    csT.Tapped += TapGestureRecognizer_Tapped;
+                    fotoTap.Tapped += TapGestureRecognizer_Tapped;
 
                     var displayInfo = DeviceDisplay.MainDisplayInfo;
                     // Each thumbnail is a square, one third of the page width less 24. For
@@ -126,7 +126,7 @@ namespace Gallery1.Tasarim1
                         WidthRequest = resimBoyut,
                         HeightRequest = resimBoyut
                     };
-                    imajKontrol.GestureRecognizers.Add(csT);
+                    imajKontrol.GestureRecognizers.Add(fotoTap);
                     var loadingIndicator = new ActivityIndicator
                     {
                         Color = new Color(.50)
@@ -155,7 +155,7 @@ namespace Gallery1.Tasarim1
                     grid.Children.Add(loadingIndicator, 0, 0);
                     grid.Children.Add(imajKontrol, 0, 0);
                     // sayac cycles 1, 2, 3. At 1 a new group stack is started. At 3 the group is
-                    // full and is placed in stakDisKotek, and the count returns to 1. Each group
+                    // full and is placed in stakDisIcerik, and the count returns to 1. Each group
                     // stacks its three grids vertically, and the groups sit side by side in the
                     // horizontal outer stack.
                     if (sayac == 1)
@@ -181,7 +181,7 @@ namespace Gallery1.Tasarim1
                         stak_satir.Children.Add(grid);
 
 
-                        stakDisKotek.Children.Add(stak_satir);
+                        stakDisIcerik.Children.Add(stak_satir);
                         sayac = 1;
                     }
 
@@ -193,7 +193,7 @@ namespace Gallery1.Tasarim1
                     if (numarator == list.Count(m => m.foto_yolu != null) && sayac != 1)
                     {
 
-                        stakDisKotek.Children.Add(stak_satir);
+                        stakDisIcerik.Children.Add(stak_satir);
                         //dış içerik stackina eklendi
                     }
                 }
@@ -309,11 +309,11 @@ namespace Gallery1.Tasarim1
                 {
                     if (item.foto_yolu != null)
                     {
-                        var csT = new TapGestureRecognizer
+                        var fotoTap = new TapGestureRecognizer
                         {
                             NumberOfTapsRequired = 1
                         };
-                        csT.Tapped += TapGestureRecognizer_Tapped;
+                        fotoTap.Tapped += TapGestureRecognizer_Tapped;
 
                         var displayInfo = DeviceDisplay.MainDisplayInfo;
                         int resimBoyut = System.Convert.ToInt32((Application.Current.MainPage.Width - 24) / 3);
@@ -326,7 +326,7 @@ namespace Gallery1.Tasarim1
                             WidthRequest = resimBoyut,
                             HeightRequest = resimBoyut
                         };
-                        imajKontrol.GestureRecognizers.Add(csT);
+                        imajKontrol.GestureRecognizers.Add(fotoTap);
                         var loadingIndicator = new ActivityIndicator
                         {
                             Color = new Color(.50)

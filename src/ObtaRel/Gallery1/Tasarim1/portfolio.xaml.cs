@@ -65,14 +65,14 @@ namespace Gallery1.Tasarim1
             });
             int rowCount = 0;
             int colCount = 0;
-            foreach (PortfolioModel Md1 in _portfolioliste)
+            foreach (PortfolioModel portfolyo in _portfolioliste)
             {
 
                 // The crop query asks the server for a 200 by 200 thumbnail, while the image view
                 // itself is shown at 150 by 150.
-                String _resimYoluuu = "" + string.Format(ayarlar.domainAdi + ayarlar.fotoKlasorYolu + "{0}?h=200&w=200&mode=crop", Md1.KapakFotoYolu);
-                TapGestureRecognizer postBelge2 = new TapGestureRecognizer();
-                postBelge2.Tapped += OnTapGestureRecognizerTapped;
+                String _resimYolu = "" + string.Format(ayarlar.domainAdi + ayarlar.fotoKlasorYolu + "{0}?h=200&w=200&mode=crop", portfolyo.KapakFotoYolu);
+                TapGestureRecognizer resimTap = new TapGestureRecognizer();
+                resimTap.Tapped += OnTapGestureRecognizerTapped;
 
 
                 Xamarin.Forms.Image imageFoto = new Xamarin.Forms.Image
@@ -80,13 +80,13 @@ namespace Gallery1.Tasarim1
                     WidthRequest = 150,
                     HeightRequest = 150,
                     Aspect = Aspect.AspectFill,
-                    Source = new UriImageSource { Uri = new Uri(_resimYoluuu), CachingEnabled = true, CacheValidity = new TimeSpan(5, 0, 0, 0) }
+                    Source = new UriImageSource { Uri = new Uri(_resimYolu), CachingEnabled = true, CacheValidity = new TimeSpan(5, 0, 0, 0) }
                 };
-                imageFoto.GestureRecognizers.Add(postBelge2);
+                imageFoto.GestureRecognizers.Add(resimTap);
                 Label Excerpt = new Label
                 {
                     TextColor = Color.FromHex(ayarlar_.appYaziRengi.ToString()),
-                    Text = Md1.PortfolyoBaslik,
+                    Text = portfolyo.PortfolyoBaslik,
                     HorizontalTextAlignment = TextAlignment.Center,
                     FontSize = Device.GetNamedSize(NamedSize.Medium, typeof(Label)),
                 };

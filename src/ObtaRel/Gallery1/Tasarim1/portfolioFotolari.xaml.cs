@@ -179,11 +179,11 @@ namespace Gallery1.Tasarim1
                 {
                     // An item with no photo path is treated as a video; the code after ".com/" is
                     // taken as the video id.
-                    var x = item.VideoUrl.ToString().IndexOf(".com/");
-                    var xx = item.VideoUrl.ToString().IndexOf("youtube");
-                    var xy = item.VideoUrl.ToString().IndexOf("vimeo");
+                    var StartPlayer = item.VideoUrl.ToString().IndexOf(".com/");
+                    var youtubeKontrol = item.VideoUrl.ToString().IndexOf("youtube");
+                    var vimeoKontrol = item.VideoUrl.ToString().IndexOf("vimeo");
 
-                    string video_kodu = item.VideoUrl.ToString().Substring(x + 5, item.VideoUrl.ToString().Length - (x + 5));
+                    string video_kodu = item.VideoUrl.ToString().Substring(StartPlayer + 5, item.VideoUrl.ToString().Length - (StartPlayer + 5));
                     string aktHtml = "";
                     WebView webView = new WebView()
                     {
@@ -193,12 +193,12 @@ namespace Gallery1.Tasarim1
 
                     // Checking > 0 means a match at the very start of the URL is ignored; a URL
                     // with neither word gets an empty HTML page.
-                    if (xy > 0)
+                    if (vimeoKontrol > 0)
                     {
                         aktHtml = "<html><body bgcolor='" + ayarlar_.color_background + "' ><iframe width='100%' height='200'   padding='0' margin='0' src='https://player.vimeo.com/video/" + video_kodu.ToString() + "?color=ffffff&portrait=0' frameborder='0'  webkitallowfullscreen mozallowfullscreen allowfullscreen></iframe></html></body>";
                         webView.HeightRequest = 200;
                     }
-                    else if (xx > 0)
+                    else if (youtubeKontrol > 0)
                     {
                         // Drops the first 8 characters of the YouTube remainder, as in "watch?v="
                         // followed by the id.

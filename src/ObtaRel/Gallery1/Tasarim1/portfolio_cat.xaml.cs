@@ -13,7 +13,7 @@ namespace Gallery1.Tasarim1
 	public partial class portfolio_cat : ContentPage
     {
         AyarlarModel ayarlar = new AyarlarModel();
-         ServiceManager scr = new ServiceManager();
+         ServiceManager src = new ServiceManager();
         List<PortfolioKategoriModel> portfolioTurleri_model_ = new List<PortfolioKategoriModel>();
 
 
@@ -44,12 +44,12 @@ namespace Gallery1.Tasarim1
             IEnumerable<PortfolioKategoriModel> kategoriler;
             try
             {
-                foreach (var data in await scr.AyarlariGetir(1))
+                foreach (var data in await src.AyarlariGetir(1))
                 {
                     ayarlar = new AyarlarModel();
                     ayarlar = data;
                 }
-                kategoriler = await scr.PortfolioTurleriGetir();
+                kategoriler = await src.PortfolioTurleriGetir();
             }
             catch (Exception)
             {
@@ -74,7 +74,7 @@ namespace Gallery1.Tasarim1
                 // Builds domain + folder + cover file name with a fixed 200x200 crop query; the
                 // tap handler relies on this exact shape to recover the file name.
                 string img_url_ = string.Format(ayarlar.domainAdi + ayarlar.fotoKlasorYolu + "{0}?h=200&w=200&mode=crop", data.kapakFoto);
-                Image bildirim_img_ = new Image
+                Image kapak_img_ = new Image
                 {
                     WidthRequest = 200,
                     HeightRequest = 200,
@@ -104,15 +104,15 @@ namespace Gallery1.Tasarim1
                     Children =
                     {
                         lbl_,
-                            bildirim_img_
+                            kapak_img_
                     }
                 };
-                bildirim_img_.GestureRecognizers.Add(tapGestureRecognizer);
+                kapak_img_.GestureRecognizers.Add(tapGestureRecognizer);
 
                 var progress = new ActivityIndicator { Color = new Color(0.5) };
                 progress.SetBinding(ActivityIndicator.IsRunningProperty, "IsLoading");
                 // Binds to the Image's IsLoading so the spinner runs while the cover downloads.
-                progress.BindingContext = bildirim_img_;
+                progress.BindingContext = kapak_img_;
                 stak.Children.Add(stak_scroll);
                 stak.Children.Add(progress);
             }
@@ -124,12 +124,12 @@ namespace Gallery1.Tasarim1
             // Source.ToString() on a UriImageSource yields "Uri: " followed by the full URL; the
             // two Replace calls strip the prefix, domain, folder and crop query so only kapakFoto
             // is left for the lookup.
-            string yyol_ = tappedImage.Source.ToString();
-            yyol_ = yyol_.Replace("Uri: " + ayarlar.domainAdi + ayarlar.fotoKlasorYolu, "");
-            yyol_ = yyol_.Replace("?h=200&w=200&mode=crop", "");
+            string yol_ = tappedImage.Source.ToString();
+            yol_ = yol_.Replace("Uri: " + ayarlar.domainAdi + ayarlar.fotoKlasorYolu, "");
+            yol_ = yol_.Replace("?h=200&w=200&mode=crop", "");
             // Matches on the cover photo file name, so two categories sharing a kapakFoto always
             // resolve to the first one in the list.
-            var gelen_model = portfolioTurleri_model_.Find(i => i.kapakFoto == yyol_);
+            var gelen_model = portfolioTurleri_model_.Find(i => i.kapakFoto == yol_);
             // Passes the shared settings on so the opened page uses the same colours and paths.
             Navigation.PushModalAsync(new portfolio(gelen_model, ayarlar));
         }

@@ -12,7 +12,7 @@ namespace Gallery1.Tasarim1
     public partial class portfolio_catCopy : ContentPage
     {
         AyarlarModel ayarlar = new AyarlarModel();
-        ServiceManager scr = new ServiceManager();
+        ServiceManager src = new ServiceManager();
         List<PortfolioKategoriModel> portfolioTurleri_model_ = new List<PortfolioKategoriModel>();
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace Gallery1.Tasarim1
             IEnumerable<PortfolioKategoriModel> waitPortfolioKategori;
             try
             {
-                waitPortfolioKategori = await scr.PortfolioTurleriGetir();
+                waitPortfolioKategori = await src.PortfolioTurleriGetir();
             }
             catch (Exception)
             {
@@ -80,15 +80,15 @@ namespace Gallery1.Tasarim1
             var tapGestureRecognizer = new TapGestureRecognizer();
             tapGestureRecognizer.Tapped += OnTapGestureRecognizerTapped;
 
-            Grid stackLayout = new Grid()
+            Grid grid = new Grid()
             {
                 BackgroundColor = Color.Transparent,
                 HorizontalOptions = LayoutOptions.FillAndExpand
 
             };
-            stackLayout.RowDefinitions.Add(new RowDefinition() { Height = new GridLength(1, GridUnitType.Auto) });
-            stackLayout.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLength(1, GridUnitType.Star) });
-            stackLayout.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLength(1, GridUnitType.Star) });
+            grid.RowDefinitions.Add(new RowDefinition() { Height = new GridLength(1, GridUnitType.Auto) });
+            grid.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLength(1, GridUnitType.Star) });
+            grid.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLength(1, GridUnitType.Star) });
 
             int rowIndex = 0;
             int columnIndex = 0;
@@ -145,8 +145,8 @@ namespace Gallery1.Tasarim1
                 myActivityIndicator.BindingContext = myImage;
                 // The indicator and the photo frame share the same cell, so the spinner shows
                 // behind the frame while the image's IsLoading is true.
-                stackLayout.Children.Add(myActivityIndicator, columnIndex, rowIndex);
-                stackLayout.Children.Add(stackLayoutPhoto, columnIndex, rowIndex);
+                grid.Children.Add(myActivityIndicator, columnIndex, rowIndex);
+                grid.Children.Add(stackLayoutPhoto, columnIndex, rowIndex);
 
                 // Items fill two columns left to right; for example the fifth item lands in row 2,
                 // column 0.
@@ -161,7 +161,7 @@ namespace Gallery1.Tasarim1
 
             }
 
-            stka.Children.Add(stackLayout);
+            stak_kategoriler.Children.Add(grid);
 
 
         }

@@ -30,10 +30,10 @@ namespace ObtaRel.Musteri
             imaj.Aspect = Aspect.AspectFit;
             // Takes the text of imaj2's source, which must not be null, and keeps only the part
             // before the first '?'. It also drops the "Uri: " prefix.
-            string limit = imaj2.Source.ToString().Split('?')[0].Replace("Uri: ", "");
+            string link = imaj2.Source.ToString().Split('?')[0].Replace("Uri: ", "");
             // The string converts implicitly to an ImageSource, which is a UriImageSource for an
             // absolute address and a file source otherwise.
-            imaj.Source = limit;
+            imaj.Source = link;
             
 
 

@@ -65,10 +65,10 @@ namespace ObtaRel.Musteri
 
             var result = liste_AlbumModelleriFotograflari;
 
-            var count_velet = result.Count();
-            if (count_velet != 0)
+            var fotoSayisi = result.Count();
+            if (fotoSayisi != 0)
             {
-                StackLayout hScroller = new StackLayout()
+                StackLayout stak_satir = new StackLayout()
                 {
                    
                     HorizontalOptions = LayoutOptions.Start,
@@ -85,10 +85,10 @@ namespace ObtaRel.Musteri
                 // a 400-wide page each cell is (400 - 24) / 2 = 188 units.
                 int cellWidth = Convert.ToInt32((ScreenWidth - 24) / 2);
 
-                // velet counts the slot (1 or 2) the next image fills in the current two-image
-                // row; velet2 counts images placed so far, so the last one can be detected.
-                int velet = 1;
-                int velet2 = 0;
+                // sutun counts the slot (1 or 2) the next image fills in the current two-image
+                // row; sayac counts images placed so far, so the last one can be detected.
+                int sutun = 1;
+                int sayac = 0;
 
                 foreach (var item in result)
                 {
@@ -145,13 +145,13 @@ namespace ObtaRel.Musteri
                     // loaded.
                     grid.Children.Add(image, 0, 0);
 
-                    velet2++;
+                    sayac++;
 
-                    if (velet == 1)
+                    if (sutun == 1)
                     {
                         // Each odd image starts a fresh row; the row created before the loop is
                         // never added to the page.
-                        hScroller = new StackLayout()
+                        stak_satir = new StackLayout()
                         {
                  
                             HorizontalOptions = LayoutOptions.Start,
@@ -159,26 +159,26 @@ namespace ObtaRel.Musteri
                             Padding = new Thickness(5, 0, 5, 5),
                         };
 
-                        hScroller.Children.Add(grid);
-                        velet++;
+                        stak_satir.Children.Add(grid);
+                        sutun++;
                     }
-                    else if (velet == 2)
+                    else if (sutun == 2)
                     {
-                        hScroller.Children.Add(grid);
+                        stak_satir.Children.Add(grid);
                         // The row is added only once its second image is in, so rows are added in
                         // order of completion.
-                        stak_fotolar.Children.Add(hScroller);
-                        velet = 1;
+                        stak_fotolar.Children.Add(stak_satir);
+                        sutun = 1;
                     }
 
                     // After the last image, a row holding only one image has not been added yet
-                    // (velet is still 2), so it is added here; a full row was already added in the
+                    // (sutun is still 2), so it is added here; a full row was already added in the
                     // branch above.
-                    if (velet2 == count_velet)
+                    if (sayac == fotoSayisi)
                     {
-                        if (velet == 2)
+                        if (sutun == 2)
                         {
-                            stak_fotolar.Children.Add(hScroller);
+                            stak_fotolar.Children.Add(stak_satir);
                         }
 
                     }

@@ -80,7 +80,7 @@ namespace ObtaRel.Musteri
         {
             var randevular = await manager.RandevulariGetir(musteriID);
 
-            var TurleriGetir = await manager.CekimTurleriGetir();
+            var cekimTurleri = await manager.CekimTurleriGetir();
 
 
             foreach (var item in randevular)
@@ -120,7 +120,7 @@ namespace ObtaRel.Musteri
                 // "Durum: " plus the raw value.
                 item.RandevuStatus = "Durum: " + item.RandevuStatus;
                 // The shoot type is left empty when none matches the appointment's CekimTurID.
-                item.cekimturu = TurleriGetir.Where(w => w.CekimTurID == item.CekimTurID).Select(s => s.CekimTurAdi).FirstOrDefault();
+                item.cekimturu = cekimTurleri.Where(w => w.CekimTurID == item.CekimTurID).Select(s => s.CekimTurAdi).FirstOrDefault();
                 item.cekimtarihi = "Çekim Tarihi: " + Convert.ToDateTime(item.CekimBaslangicTarihi).ToString("dd/MM/yyyy HH:mm");
 
                 listRandevular.Add(item);

@@ -25,10 +25,10 @@ namespace ObtaRel.Tasarim1
 
             // Strips a "Uri: " prefix so that a source's ToString() text can be passed in. new Uri
             // throws if what remains is not an absolute address.
-            string limit = imgSource.Replace("Uri: ", "");
+            string link = imgSource.Replace("Uri: ", "");
 
             UriImageSource _source = new UriImageSource();
-            _source.Uri = new Uri(limit);
+            _source.Uri = new Uri(link);
             _source.CachingEnabled = true;
             // Cached copies count as valid for five days.
             _source.CacheValidity = new System.TimeSpan(5, 0, 0, 0);
