@@ -40,9 +40,7 @@ namespace Gallery1.Droid
                 try
                 {
                     ServiceManager servicemanager = new ServiceManager();
-                    var ayarlaricek = await servicemanager.AyarlariGetir(1);
-                    IEnumerable<AyarlarModel> ayarlar;
-                    ayarlar = ayarlaricek;
+                    var ayarlar = await servicemanager.AyarlariGetir(1);
                     // Each settings item sets the colour again, so the last item wins.
                     foreach (var item in ayarlar) //üst bar renklendir
                     {

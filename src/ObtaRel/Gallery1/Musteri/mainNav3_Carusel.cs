@@ -513,9 +513,9 @@ namespace Gallery1.Musteri
                 ayarlarModel_ = model;
 
 
-                grid_menu.BackgroundColor = Color.FromHex(model.color_menuBar.ToString());
-                stak_full.BackgroundColor = Color.FromHex(model.color_menuBar.ToString());
-                stak.BackgroundColor = Color.FromHex(model.color_background.ToString());
+                grid_menu.BackgroundColor = Color.FromHex(model.color_menuBar);
+                stak_full.BackgroundColor = Color.FromHex(model.color_menuBar);
+                stak.BackgroundColor = Color.FromHex(model.color_background);
 
 
                 // The settings value is concatenated into the format string, and {0} is then
@@ -860,7 +860,7 @@ namespace Gallery1.Musteri
 
             string[] stak_fotograf_tiklama_bol = stak_fotograf_tiklama.Split('?');
 
-            stak_fotograf_tiklama = Convert.ToString(stak_fotograf_tiklama_bol[0]);
+            stak_fotograf_tiklama = stak_fotograf_tiklama_bol[0];
 
 
             // The whole image list and the tapped image are passed on, so the viewer can start at

@@ -86,7 +86,7 @@ namespace Gallery1.Musteri
             // The grid image URL carries a resize query string. Only the part before '?' is kept,
             // so it matches the fotoLink stored for the photo in FotograflariBas.
             string[] textTip = sendimage.Source.ToString().Split('?');
-            string yeniYol = textTip[0].ToString().Replace("Uri: ", "");
+            string yeniYol = textTip[0].Replace("Uri: ", "");
             // Find returns null when no stored link matches, and veri.fotoAdi on the next line
             // would then throw.
             FotografLinkveAdiModel veri = List_fotoAdiveLink.Find(i => i.fotoLink == yeniYol);
@@ -208,7 +208,7 @@ namespace Gallery1.Musteri
                 // The link is stored without its query string so taps can look up the name
                 // regardless of the size parameters, and as the image's Uri writes it, since taps
                 // read it back from there.
-                FotografLinkveAdiModel veri = new FotografLinkveAdiModel { fotoAdi = row.FotografAdi, fotoLink = textTip[0].ToString() };
+                FotografLinkveAdiModel veri = new FotografLinkveAdiModel { fotoAdi = row.FotografAdi, fotoLink = textTip[0] };
                 List_fotoAdiveLink.Add(veri);
                 list_Allimages.Add(dataImage);
                 sayac++;
@@ -344,7 +344,7 @@ namespace Gallery1.Musteri
 
         async void SecimTamamlandi_OnizlemeyeGit()
         {
-            bool yonlendir = await DisplayAlert("Uyarı", "Fotoğraf Seçme İşlemini Tamamladınız. \n" + lbl_gereken.Text.ToString() + " Adet Fotoğraf Seçtiniz.\nŞimdi Önizlemeye Sayfasına Gidip Fotoğrafları Gözden Geçirmelisiniz",
+            bool yonlendir = await DisplayAlert("Uyarı", "Fotoğraf Seçme İşlemini Tamamladınız. \n" + lbl_gereken.Text + " Adet Fotoğraf Seçtiniz.\nŞimdi Önizlemeye Sayfasına Gidip Fotoğrafları Gözden Geçirmelisiniz",
             "Evet, Şimdi Önizlemeye Git", "Vagzeç");
             // The counts are checked again after the dialog, because the selection can change
             // while the alert is awaited.

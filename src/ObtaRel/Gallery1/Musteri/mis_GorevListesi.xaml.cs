@@ -135,9 +135,6 @@ namespace Gallery1.Musteri
                 CacheValidity = new TimeSpan(5, 0, 0, 0)
             };
 
-            TapGestureRecognizer tapGestures = new TapGestureRecognizer();
-            tapGestures.Tapped += Button_Clicked;
-
             this.lbl_hakkinda.TextColor = Color.FromHex(model_ayarlar_.appSayfaBaslikRengi);
             stak_full.BackgroundColor = Color.FromHex(model_ayarlar_.color_background);
             grid_menu.BackgroundColor = Color.FromHex(model_ayarlar_.color_menuBar);

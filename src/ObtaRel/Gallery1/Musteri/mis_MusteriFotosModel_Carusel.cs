@@ -47,7 +47,7 @@ namespace Gallery1.Musteri
                     string[] _imageparse = _imagesource.Split('?');
                     // Drops any query from the original address and asks for a version at most
                     // 1024 wide; the result is cached for five days.
-                    imageToAdd.Source = new UriImageSource { Uri = new Uri(_imageparse[0].ToString().Replace("Uri: ", "") + "?w=1024&mode=max"), CachingEnabled = true, CacheValidity = new TimeSpan(5, 0, 0, 0) };
+                    imageToAdd.Source = new UriImageSource { Uri = new Uri(_imageparse[0].Replace("Uri: ", "") + "?w=1024&mode=max"), CachingEnabled = true, CacheValidity = new TimeSpan(5, 0, 0, 0) };
 
                     var activityIndicator = new ActivityIndicator
                     {

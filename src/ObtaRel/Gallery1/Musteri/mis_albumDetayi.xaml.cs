@@ -138,7 +138,7 @@ namespace Gallery1.Musteri
                     // rather than a person's name, so domainAdi must be an absolute URI or this
                     // throws.
                     Uri uri = new Uri(ayarlar.domainAdi);
-                    lblGonderen.Text = uri.Host.ToString();
+                    lblGonderen.Text = uri.Host;
                     lblGonderilenTarih.Text = String.Format("{0:dd/MM/yyyy HH:mm}", item.EklemeTarihi);
                     lblGonderilenMesaj.Text = item.Mesaj;
 
@@ -205,8 +205,7 @@ namespace Gallery1.Musteri
 
                 Label lblAlbumSiraNo = new Label();
                 lblAlbumSiraNo.Text = "Sayfa :  " + kacincisayfa.ToString() + "-" + (kacincisayfa + 1).ToString();
-                kacincisayfa = kacincisayfa + 1;
-                kacincisayfa = kacincisayfa + 1;
+                kacincisayfa = kacincisayfa + 2;
                 lblAlbumSiraNo.FontSize = Device.GetNamedSize(NamedSize.Large, typeof(Label));
                 lblAlbumSiraNo.TextColor = Color.FromHex(ayarlar.appYaziRengi);
                 lblAlbumSiraNo.FontAttributes = FontAttributes.Bold;
@@ -282,7 +281,7 @@ namespace Gallery1.Musteri
 
             // The tapped image's source text is cut at the first '?' before it is passed to the
             // full-screen page, so anything after it never reaches that page.
-            string fotoPath = ((Image)(sender)).Source.ToString().Split('?')[0].ToString();
+            string fotoPath = ((Image)sender).Source.ToString().Split('?')[0];
             Navigation.PushModalAsync(new fotografGoruntule_tekSayfa(fotoPath, AyarlarModelim));
         }
         /// <summary>
@@ -324,7 +323,7 @@ namespace Gallery1.Musteri
                 bool secim = await DisplayAlert("Gönder", "Mesaj Gönderilecek emin misiniz ?", "Gönder", "Vazgeç");
                 if (secim == true)
                 {
-                    await MesajiKaydet(txt_mesaj.Text.ToString());
+                    await MesajiKaydet(txt_mesaj.Text);
                 }
             }
             btn_mesaj.IsEnabled = true;

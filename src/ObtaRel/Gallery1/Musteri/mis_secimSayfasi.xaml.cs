@@ -189,7 +189,7 @@ namespace Gallery1.Musteri {
             // query string leaves the bare link, which must match fotoLink exactly. Otherwise Find
             // returns null.
             var parcalar = tiklananImaj.Source.ToString().Split('?');
-            var yeniYol = parcalar[0].ToString().Replace("Uri: ", "");
+            var yeniYol = parcalar[0].Replace("Uri: ", "");
             var secilenFoto = List_fotoAdiveLink.Find(i => i.fotoLink == yeniYol);
             Navigation.PushModalAsync(new ObtaRel.Musteri.FotograsSecmeEkraniTekFotoGor(tiklananImaj, secilenFoto.fotoAdi, model_ayarlar_));
         }

@@ -49,10 +49,10 @@ namespace Gallery1.Musteri
             var backTap = new TapGestureRecognizer();
             backTap.Tapped += Button_Clicked_1;
             // The icon is cached for five days.
-            img_backButton = new Image { BackgroundColor = Color.Transparent, Source = new UriImageSource { Uri = new Uri(model_ayarlar.domainAdi + model_ayarlar.fotoKlasorYolu + "" + model_ayarlar.appBackButtonImage + ""), CachingEnabled = true, CacheValidity = new TimeSpan(5, 0, 0, 0) }, GestureRecognizers = { backTap } };
+            img_backButton = new Image { BackgroundColor = Color.Transparent, Source = new UriImageSource { Uri = new Uri(model_ayarlar.domainAdi + model_ayarlar.fotoKlasorYolu + model_ayarlar.appBackButtonImage), CachingEnabled = true, CacheValidity = new TimeSpan(5, 0, 0, 0) }, GestureRecognizers = { backTap } };
             var exitTap = new TapGestureRecognizer();
             exitTap.Tapped += Button_Clicked;
-            exitButton = new Image { BackgroundColor = Color.Transparent, IsVisible = false, Source = new UriImageSource { Uri = new Uri(model_ayarlar.domainAdi + model_ayarlar.fotoKlasorYolu + "" + model_ayarlar.appExitButtonImage + ""), CachingEnabled = true, CacheValidity = new TimeSpan(5, 0, 0, 0) }, GestureRecognizers = { exitTap } };
+            exitButton = new Image { BackgroundColor = Color.Transparent, IsVisible = false, Source = new UriImageSource { Uri = new Uri(model_ayarlar.domainAdi + model_ayarlar.fotoKlasorYolu + model_ayarlar.appExitButtonImage), CachingEnabled = true, CacheValidity = new TimeSpan(5, 0, 0, 0) }, GestureRecognizers = { exitTap } };
             gridTop.Children.Add(img_backButton, 0, 0); gridTop.Children.Add(lbl_baslik, 1, 0); gridTop.Children.Add(exitButton, 2, 0);
             stakTop.Children.Add(gridTop);
             stak_main.Children.Add(stakTop);
@@ -134,7 +134,7 @@ namespace Gallery1.Musteri
                     grid_fotolar.Children.Add(indicator, colCount, i);
                     grid_fotolar.Children.Add(relativelayout, colCount, i);
                     string[] leftArray = uriLink.Split('?');
-                    var fotoModel = new FotografLinkveAdiModel { fotoAdi = itemFoto.FotografAdi, fotoLink = leftArray[0].ToString() };
+                    var fotoModel = new FotografLinkveAdiModel { fotoAdi = itemFoto.FotografAdi, fotoLink = leftArray[0] };
                     List_fotoAdiveLink.Add(fotoModel);
                     colCount++;
                     // Fills the grid row by row. Seven photos take rows 0 and 1 fully and the
@@ -164,7 +164,7 @@ namespace Gallery1.Musteri
         {
             var itemimg = ((CachedImage)sender);
             string[] ThumbLink = itemimg.Source.ToString().Split('?');
-            string ThumbHeadless = ThumbLink[0].ToString().Replace("Uri: ", "");
+            string ThumbHeadless = ThumbLink[0].Replace("Uri: ", "");
             var imajInfo = List_fotoAdiveLink.Find(i => i.fotoLink == ThumbHeadless);
             Navigation.PushModalAsync(new FotograsSecmeEkraniTekFotoGor(itemimg, imajInfo.fotoAdi, model_ayarlar_));
         }

@@ -453,7 +453,7 @@ namespace Gallery1.Provider
             {
                 var client = await GetClient();
 
-                string newUrl = Url + Uri.EscapeDataString(kAdi.ToString()) + "/" + Uri.EscapeDataString(sifre) + "/MusteriKullaniciDogrula";
+                string newUrl = Url + Uri.EscapeDataString(kAdi) + "/" + Uri.EscapeDataString(sifre) + "/MusteriKullaniciDogrula";
                 var stringData = await client.GetStringAsync(newUrl);
                 var rootobject = JsonConvert.DeserializeObject<MobileResult>(stringData);
                 string data = rootobject.Data.ToString();

@@ -24,8 +24,8 @@ namespace Gallery1.Tasarim1
             ayarlar_ = ayarlar;
             stak_baslik.Padding = new Thickness(0, 5, 0, 0);
 
-            stak_full.BackgroundColor = Color.FromHex(ayarlar.color_background.ToString());
-            grid_menu.BackgroundColor = Color.FromHex(ayarlar.color_menuBar.ToString());
+            stak_full.BackgroundColor = Color.FromHex(ayarlar.color_background);
+            grid_menu.BackgroundColor = Color.FromHex(ayarlar.color_menuBar);
 
             TapGestureRecognizer tap_back = new TapGestureRecognizer();
             tap_back.Tapped += Button_Clicked_1;
@@ -62,9 +62,7 @@ namespace Gallery1.Tasarim1
             // An empty result leaves the grid with no rows.
             foreach (var item in bloglar.OrderByDescending(i => i.BlogID))
             {
-                BlogModel i2 = new BlogModel();
-                i2 = item;
-                blogModels_.Add(i2);
+                blogModels_.Add(item);
                 // Overwrites KapakFotografi on the stored model with the full thumbnail URL, e.g.
                 // "x.jpg" becomes domain + "/images/x.jpg?h=100&w=100&mode=crop". The tap handler
                 // matches against this rewritten value.

@@ -35,9 +35,8 @@ namespace Gallery1.Tasarim1
             lbl_tarih.TextColor = Color.FromHex(ayarlar.appYaziRengi);
             lbl_aciklama.TextColor = Color.FromHex(ayarlar.appYaziRengi);
             // These colours are hex strings, and Color.FromHex needs a form such as "#RRGGBB".
-            grid_menu.BackgroundColor = Color.FromHex(ayarlar.color_menuBar.ToString());
-            stak_full.BackgroundColor = Color.FromHex(ayarlar.color_background.ToString());
-            blog = new BlogModel();
+            grid_menu.BackgroundColor = Color.FromHex(ayarlar.color_menuBar);
+            stak_full.BackgroundColor = Color.FromHex(ayarlar.color_background);
             blog = gelenBlog;
             lbl_baslik.Text = gelenBlog.BlogBaslik;
 
@@ -115,7 +114,7 @@ namespace Gallery1.Tasarim1
                     // example, a page width of 384 gives (384 - 24) / 3 = 120, so the request asks
                     // for h=120&w=120 with crop.
                     int resimBoyut = System.Convert.ToInt32((Application.Current.MainPage.Width - 24) / 3);
-                    string foto = string.Format(ayarlar_.domainAdi + ayarlar_.fotoKlasorYolu + ("{0}?h=") + resimBoyut.ToString() + "&w=" + resimBoyut.ToString() + "&mode=crop", item.foto_yolu.ToString());
+                    string foto = string.Format(ayarlar_.domainAdi + ayarlar_.fotoKlasorYolu + ("{0}?h=") + resimBoyut.ToString() + "&w=" + resimBoyut.ToString() + "&mode=crop", item.foto_yolu);
                     // This overwrites the item's foto_yolu with the full sized URL, so the list
                     // item no longer holds the bare file name after this point.
                     item.foto_yolu = foto;
@@ -199,10 +198,10 @@ namespace Gallery1.Tasarim1
                 }
                 else
                 {
-                    var StartPlayer = item.video_yolu.ToString().IndexOf(".com/");
-                    var youtubeKontrol = item.video_yolu.ToString().IndexOf("youtube");
-                    var vimeoKontrol = item.video_yolu.ToString().IndexOf("vimeo");
-                    var videoID = item.video_yolu.ToString().Substring(StartPlayer + 5, item.video_yolu.ToString().Length - (StartPlayer + 5));
+                    var StartPlayer = item.video_yolu.IndexOf(".com/");
+                    var youtubeKontrol = item.video_yolu.IndexOf("youtube");
+                    var vimeoKontrol = item.video_yolu.IndexOf("vimeo");
+                    var videoID = item.video_yolu.Substring(StartPlayer + 5, item.video_yolu.Length - (StartPlayer + 5));
                     string htmlCode_ = "";
                     var webView_ = new WebView();
                     // IndexOf must be above 0, so a URL that begins with the service name does not
@@ -210,7 +209,7 @@ namespace Gallery1.Tasarim1
                     // is still added.
                     if (vimeoKontrol > 0)
                     {
-                        htmlCode_ = "<html><body bgcolor='" + ayarlar_.color_background + "' ><iframe width='100%' height='200'   padding='0' margin='0' src='https://player.vimeo.com/video/" + videoID.ToString() + "?color=ffffff&portrait=0' frameborder='0'  webkitallowfullscreen mozallowfullscreen allowfullscreen></iframe></html></body>";
+                        htmlCode_ = "<html><body bgcolor='" + ayarlar_.color_background + "' ><iframe width='100%' height='200'   padding='0' margin='0' src='https://player.vimeo.com/video/" + videoID + "?color=ffffff&portrait=0' frameborder='0'  webkitallowfullscreen mozallowfullscreen allowfullscreen></iframe></html></body>";
                         webView_.HeightRequest = 200;
 
                     }
@@ -221,7 +220,7 @@ namespace Gallery1.Tasarim1
                         // remainder makes Substring throw.
                         videoID = videoID.Substring(8, videoID.Length - 8);
                         webView_.HeightRequest = 300;
-                        htmlCode_ = "<html><body bgcolor='" + ayarlar_.color_background + "' ><iframe width='100%' height='300' padding='0' margin='0' src='https://www.youtube.com/embed/" + videoID.ToString() + "?rel=0&amp;showinfo=0' frameborder='0' allow='autoplay;encrypted-media' allowfullscreen></iframe></html></body>";
+                        htmlCode_ = "<html><body bgcolor='" + ayarlar_.color_background + "' ><iframe width='100%' height='300' padding='0' margin='0' src='https://www.youtube.com/embed/" + videoID + "?rel=0&amp;showinfo=0' frameborder='0' allow='autoplay;encrypted-media' allowfullscreen></iframe></html></body>";
 
                     }
 
@@ -317,7 +316,7 @@ namespace Gallery1.Tasarim1
 
                         var displayInfo = DeviceDisplay.MainDisplayInfo;
                         int resimBoyut = System.Convert.ToInt32((Application.Current.MainPage.Width - 24) / 3);
-                        string foto = string.Format(ayarlar_.domainAdi + ayarlar_.fotoKlasorYolu + ("{0}?h=") + resimBoyut.ToString() + "&w=" + resimBoyut.ToString() + "&mode=crop", item.foto_yolu.ToString());
+                        string foto = string.Format(ayarlar_.domainAdi + ayarlar_.fotoKlasorYolu + ("{0}?h=") + resimBoyut.ToString() + "&w=" + resimBoyut.ToString() + "&mode=crop", item.foto_yolu);
                         item.foto_yolu = foto;
 
                         var imajKontrol = new CachedImage
@@ -392,18 +391,18 @@ namespace Gallery1.Tasarim1
                     }
                     else
                     {
-                        var StartPlayer = item.video_yolu.ToString().IndexOf(".com/");
+                        var StartPlayer = item.video_yolu.IndexOf(".com/");
 
-                        var youtubeKontrol = item.video_yolu.ToString().IndexOf("youtube");
-                        var vimeoKontrol = item.video_yolu.ToString().IndexOf("vimeo");
+                        var youtubeKontrol = item.video_yolu.IndexOf("youtube");
+                        var vimeoKontrol = item.video_yolu.IndexOf("vimeo");
                         // The video id is taken the same way as for the post videos, from the text
                         // after the first ".com/".
-                        var videoID = item.video_yolu.ToString().Substring(StartPlayer + 5, item.video_yolu.ToString().Length - (StartPlayer + 5));
+                        var videoID = item.video_yolu.Substring(StartPlayer + 5, item.video_yolu.Length - (StartPlayer + 5));
                         string htmlCode_ = "";
                         var webView_ = new WebView();
                         if (vimeoKontrol > 0)
                         {
-                            htmlCode_ = "<html><body bgcolor='" + ayarlar_.color_background + "' ><iframe width='100%' height='200'   padding='0' margin='0' src='https://player.vimeo.com/video/" + videoID.ToString() + "?color=ffffff&portrait=0' frameborder='0'  webkitallowfullscreen mozallowfullscreen allowfullscreen></iframe></html></body>";
+                            htmlCode_ = "<html><body bgcolor='" + ayarlar_.color_background + "' ><iframe width='100%' height='200'   padding='0' margin='0' src='https://player.vimeo.com/video/" + videoID + "?color=ffffff&portrait=0' frameborder='0'  webkitallowfullscreen mozallowfullscreen allowfullscreen></iframe></html></body>";
                             webView_.HeightRequest = 200;
 
                         }
@@ -412,7 +411,7 @@ namespace Gallery1.Tasarim1
                             // This drops the 8-character "watch?v=" prefix from a YouTube id.
                             videoID = videoID.Substring(8, videoID.Length - 8);
                             webView_.HeightRequest = 300;
-                            htmlCode_ = "<html><body bgcolor='" + ayarlar_.color_background + "' ><iframe width='100%' height='300' padding='0' margin='0' src='https://www.youtube.com/embed/" + videoID.ToString() + "?rel=0&amp;showinfo=0' frameborder='0' allow='autoplay;encrypted-media' allowfullscreen></iframe></html></body>";
+                            htmlCode_ = "<html><body bgcolor='" + ayarlar_.color_background + "' ><iframe width='100%' height='300' padding='0' margin='0' src='https://www.youtube.com/embed/" + videoID + "?rel=0&amp;showinfo=0' frameborder='0' allow='autoplay;encrypted-media' allowfullscreen></iframe></html></body>";
 
                         }
 

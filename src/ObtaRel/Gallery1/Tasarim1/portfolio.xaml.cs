@@ -36,8 +36,8 @@ namespace Gallery1.Tasarim1
             // grid is added to the page only after the fetch completes.
             FotograflariGetir(cekimModel.ID, ayarlar);
 
-            grid_menu.BackgroundColor = Xamarin.Forms.Color.FromHex(ayarlar.color_menuBar.ToString());
-            stak_full.BackgroundColor = Xamarin.Forms.Color.FromHex(ayarlar.color_background.ToString());
+            grid_menu.BackgroundColor = Xamarin.Forms.Color.FromHex(ayarlar.color_menuBar);
+            stak_full.BackgroundColor = Xamarin.Forms.Color.FromHex(ayarlar.color_background);
         }
         private async void FotograflariGetir(int portfolioTurID, AyarlarModel ayarlar)
         {
@@ -70,7 +70,7 @@ namespace Gallery1.Tasarim1
 
                 // The crop query asks the server for a 200 by 200 thumbnail, while the image view
                 // itself is shown at 150 by 150.
-                String _resimYolu = "" + string.Format(ayarlar.domainAdi + ayarlar.fotoKlasorYolu + "{0}?h=200&w=200&mode=crop", portfolyo.KapakFotoYolu);
+                String _resimYolu = string.Format(ayarlar.domainAdi + ayarlar.fotoKlasorYolu + "{0}?h=200&w=200&mode=crop", portfolyo.KapakFotoYolu);
                 TapGestureRecognizer resimTap = new TapGestureRecognizer();
                 resimTap.Tapped += OnTapGestureRecognizerTapped;
 
@@ -85,7 +85,7 @@ namespace Gallery1.Tasarim1
                 imageFoto.GestureRecognizers.Add(resimTap);
                 Label Excerpt = new Label
                 {
-                    TextColor = Color.FromHex(ayarlar_.appYaziRengi.ToString()),
+                    TextColor = Color.FromHex(ayarlar_.appYaziRengi),
                     Text = portfolyo.PortfolyoBaslik,
                     HorizontalTextAlignment = TextAlignment.Center,
                     FontSize = Device.GetNamedSize(NamedSize.Medium, typeof(Label)),
@@ -93,7 +93,7 @@ namespace Gallery1.Tasarim1
 
                 StackLayout layout = new StackLayout
                 {
-                    BackgroundColor = Color.FromHex(ayarlar.appCerceveRengi.ToString()),
+                    BackgroundColor = Color.FromHex(ayarlar.appCerceveRengi),
                     Padding = new Thickness(10, 10, 10, 10),
                     VerticalOptions = LayoutOptions.Start,
                     Spacing = 10,
@@ -136,7 +136,6 @@ namespace Gallery1.Tasarim1
 
         private void OnTapGestureRecognizerTapped(object sender, EventArgs args)
         {
-            var _imageObject = ((Xamarin.Forms.Image)sender);
             var _imageSource = ((Xamarin.Forms.Image)sender).Source;
 
             // Page B ye göndereceğimiz model bilgisini tespit ettik.

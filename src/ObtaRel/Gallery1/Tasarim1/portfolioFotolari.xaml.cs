@@ -46,8 +46,8 @@ namespace Gallery1.Tasarim1
             // loader are not caught here.
             FotograflariBas();
 
-            grid_menu.BackgroundColor = Color.FromHex(ayarlar.color_menuBar.ToString());
-            stak_full.BackgroundColor = Color.FromHex(ayarlar.color_background.ToString());
+            grid_menu.BackgroundColor = Color.FromHex(ayarlar.color_menuBar);
+            stak_full.BackgroundColor = Color.FromHex(ayarlar.color_background);
         }
         async void FotograflariBas()
         {
@@ -72,7 +72,7 @@ namespace Gallery1.Tasarim1
                     // 384-wide page gives (384 - 24) / 3 = 120. Reading MainPage.Width assumes the
                     // page has already been laid out.
                     var w_ = Convert.ToInt32((Application.Current.MainPage.Width - 24) / 3);
-                    string url_ = string.Format(ayarlar_.domainAdi+ayarlar_.fotoKlasorYolu + "{0}?h=" + w_.ToString() + "&w=" + w_.ToString() + "&mode=crop", item.FotografYolu.ToString());
+                    string url_ = string.Format(ayarlar_.domainAdi+ayarlar_.fotoKlasorYolu + "{0}?h=" + w_.ToString() + "&w=" + w_.ToString() + "&mode=crop", item.FotografYolu);
                     // The item keeps the resized URL after this point.
                     item.FotografYolu = url_;
 
@@ -129,7 +129,7 @@ namespace Gallery1.Tasarim1
                         image.GestureRecognizers.Add(tapGestureRecognizer);
                         image.Source = new UriImageSource()
                         {
-                            Uri = new Uri(imgUrl[0].ToString().Replace("Uri: ", "")),
+                            Uri = new Uri(imgUrl[0].Replace("Uri: ", "")),
                             CachingEnabled = true,
                             CacheValidity = new TimeSpan(5, 0, 0, 0)
                         };
@@ -179,11 +179,11 @@ namespace Gallery1.Tasarim1
                 {
                     // An item with no photo path is treated as a video; the code after ".com/" is
                     // taken as the video id.
-                    var StartPlayer = item.VideoUrl.ToString().IndexOf(".com/");
-                    var youtubeKontrol = item.VideoUrl.ToString().IndexOf("youtube");
-                    var vimeoKontrol = item.VideoUrl.ToString().IndexOf("vimeo");
+                    var StartPlayer = item.VideoUrl.IndexOf(".com/");
+                    var youtubeKontrol = item.VideoUrl.IndexOf("youtube");
+                    var vimeoKontrol = item.VideoUrl.IndexOf("vimeo");
 
-                    string video_kodu = item.VideoUrl.ToString().Substring(StartPlayer + 5, item.VideoUrl.ToString().Length - (StartPlayer + 5));
+                    string video_kodu = item.VideoUrl.Substring(StartPlayer + 5, item.VideoUrl.Length - (StartPlayer + 5));
                     string aktHtml = "";
                     WebView webView = new WebView()
                     {
@@ -195,7 +195,7 @@ namespace Gallery1.Tasarim1
                     // with neither word gets an empty HTML page.
                     if (vimeoKontrol > 0)
                     {
-                        aktHtml = "<html><body bgcolor='" + ayarlar_.color_background + "' ><iframe width='100%' height='200'   padding='0' margin='0' src='https://player.vimeo.com/video/" + video_kodu.ToString() + "?color=ffffff&portrait=0' frameborder='0'  webkitallowfullscreen mozallowfullscreen allowfullscreen></iframe></html></body>";
+                        aktHtml = "<html><body bgcolor='" + ayarlar_.color_background + "' ><iframe width='100%' height='200'   padding='0' margin='0' src='https://player.vimeo.com/video/" + video_kodu + "?color=ffffff&portrait=0' frameborder='0'  webkitallowfullscreen mozallowfullscreen allowfullscreen></iframe></html></body>";
                         webView.HeightRequest = 200;
                     }
                     else if (youtubeKontrol > 0)
@@ -204,7 +204,7 @@ namespace Gallery1.Tasarim1
                         // followed by the id.
                         video_kodu = video_kodu.Substring(8, video_kodu.Length - 8);
                         webView.HeightRequest = 300;
-                        aktHtml = "<html><body bgcolor='" + ayarlar_.color_background + "' ><iframe width='100%' height='300' padding='0' margin='0' src='https://www.youtube.com/embed/" + video_kodu.ToString() + "?rel=0&amp;showinfo=0' frameborder='0' allow='autoplay;encrypted-media' allowfullscreen></iframe></html></body>";
+                        aktHtml = "<html><body bgcolor='" + ayarlar_.color_background + "' ><iframe width='100%' height='300' padding='0' margin='0' src='https://www.youtube.com/embed/" + video_kodu + "?rel=0&amp;showinfo=0' frameborder='0' allow='autoplay;encrypted-media' allowfullscreen></iframe></html></body>";
                     }
                     var htmlSource = new HtmlWebViewSource();
                     htmlSource.SetBinding(HtmlWebViewSource.HtmlProperty, "HTMLDesc");
@@ -227,7 +227,6 @@ namespace Gallery1.Tasarim1
         private void TapGestureRecognizer_Tapped(object sender, EventArgs e)
         {
             var imaj = (FFImageLoading.Forms.CachedImage)sender;
-            var imgUrl = (imaj.Source).ToString().Split('?')[0].ToString();
 
             // The viewer gets the whole list and the tapped image so it can open at that photo and
             // swipe through the rest.

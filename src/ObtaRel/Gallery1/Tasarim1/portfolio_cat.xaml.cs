@@ -46,7 +46,6 @@ namespace Gallery1.Tasarim1
             {
                 foreach (var data in await src.AyarlariGetir(1))
                 {
-                    ayarlar = new AyarlarModel();
                     ayarlar = data;
                 }
                 kategoriler = await src.PortfolioTurleriGetir();
@@ -57,9 +56,9 @@ namespace Gallery1.Tasarim1
                 return;
             }
             portfolioTurleri_model_ = kategoriler.ToList();
-            grid_menu.BackgroundColor = Color.FromHex(ayarlar.color_menuBar.ToString());
-            stak_full.BackgroundColor = Color.FromHex(ayarlar.color_background.ToString());
-            lbl_enBaslik.TextColor = Color.FromHex(ayarlar.appSayfaBaslikRengi.ToString());
+            grid_menu.BackgroundColor = Color.FromHex(ayarlar.color_menuBar);
+            stak_full.BackgroundColor = Color.FromHex(ayarlar.color_background);
+            lbl_enBaslik.TextColor = Color.FromHex(ayarlar.appSayfaBaslikRengi);
             // One recognizer is shared by every cover image; the tapped image arrives as the
             // sender.
             var tapGestureRecognizer = new TapGestureRecognizer();

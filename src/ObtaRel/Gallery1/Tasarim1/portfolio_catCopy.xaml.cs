@@ -28,8 +28,8 @@ namespace Gallery1.Tasarim1
             try
             {
                 ayarlar = ayarlar_;
-                grid_menu.BackgroundColor =Color.FromHex(ayarlar.color_menuBar.ToString());
-                stak_full.BackgroundColor = Color.FromHex(ayarlar.color_background.ToString());
+                grid_menu.BackgroundColor =Color.FromHex(ayarlar.color_menuBar);
+                stak_full.BackgroundColor = Color.FromHex(ayarlar.color_background);
                 lbl_baslik.TextColor = Color.FromHex(ayarlar.appSayfaBaslikRengi);
                 var tapGestureRecognizer = new TapGestureRecognizer();
                 tapGestureRecognizer.Tapped += Button_Clicked_1;

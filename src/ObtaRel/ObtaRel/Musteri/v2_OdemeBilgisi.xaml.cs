@@ -113,7 +113,7 @@ namespace ObtaRel.Musteri
                 {
                     Baslik = "Ödeme Yapıldı",
                     Tutar = item.OdemeMiktari.ToString(),
-                    Durum = "Ödeme Tarihi: " + Convert.ToDateTime(item.OdemeTarihi).ToString("dd/MM/yyyy HH:mm"),
+                    Durum = "Ödeme Tarihi: " + item.OdemeTarihi.ToString("dd/MM/yyyy HH:mm"),
                     Aciklama = "Açıklama: " + item.Aciklama,
                 };
                 SatisList.Add(data2);

@@ -63,9 +63,7 @@ namespace ObtaRel.Musteri
 
             var liste_AlbumModelleriFotograflari = await manager.AlbumModeliFotograflariGetir();
 
-            var result = liste_AlbumModelleriFotograflari;
-
-            var fotoSayisi = result.Count();
+            var fotoSayisi = liste_AlbumModelleriFotograflari.Count();
             if (fotoSayisi != 0)
             {
                 StackLayout stak_satir = new StackLayout()
@@ -90,7 +88,7 @@ namespace ObtaRel.Musteri
                 int sutun = 1;
                 int sayac = 0;
 
-                foreach (var item in result)
+                foreach (var item in liste_AlbumModelleriFotograflari)
                 {
                     // The path is replaced in the item itself, so after this loop each
                     // FotografYolu holds the full URL with the size and crop query, not the
@@ -197,10 +195,6 @@ namespace ObtaRel.Musteri
         void OnTapGestureRecognizerTapped(object sender, EventArgs args)
         {
             FFImageLoading.Forms.CachedImage image = (FFImageLoading.Forms.CachedImage)sender;
-            // The source text is cut at the first '?' to drop the size and crop query, leaving the
-            // base URL.
-            string imageSource = image.Source.ToString().Split('?')[0].ToString().Replace("Uri: ", "");
-
             Navigation.PushModalAsync(new Gallery1.Musteri.mis_MusteriFotosModel_Carusel(list_Allimages, image, _ayarlar));
 
         }

@@ -121,7 +121,7 @@ namespace ObtaRel.Musteri
                 item.RandevuStatus = "Durum: " + item.RandevuStatus;
                 // The shoot type is left empty when none matches the appointment's CekimTurID.
                 item.cekimturu = cekimTurleri.Where(w => w.CekimTurID == item.CekimTurID).Select(s => s.CekimTurAdi).FirstOrDefault();
-                item.cekimtarihi = "Çekim Tarihi: " + Convert.ToDateTime(item.CekimBaslangicTarihi).ToString("dd/MM/yyyy HH:mm");
+                item.cekimtarihi = "Çekim Tarihi: " + item.CekimBaslangicTarihi.ToString("dd/MM/yyyy HH:mm");
 
                 listRandevular.Add(item);
             }
