@@ -732,7 +732,6 @@ namespace Gallery1.Musteri
             // Photos are shown newest first, taking a higher fotoID as newer.
             foreach (Models.BackgroundImagesModel fotograf in model.OrderByDescending(x => x.fotoID))
             {
-                double withHeight = DeviceDisplay.MainDisplayInfo.Width;
                 // Each thumbnail is a square a third of the page width minus 24. For example, a
                 // 384-wide page gives (384 - 24) / 3 = 120. The same number is used as the
                 // requested view size and as the server crop size in the query string.

@@ -119,7 +119,6 @@ namespace Gallery1.Musteri
             int i = 1, sayac = 0;
             foreach (var row in fotoRes)
             {
-                var mainDisplayInfo = DeviceDisplay.MainDisplayInfo;
                 // Each cell is a third of the page width less 24. For example, a page 360 wide
                 // gives (360 - 24) / 3 = 112.
                 int Size = Convert.ToInt32(((Application.Current.MainPage.Width - 24) / 3));

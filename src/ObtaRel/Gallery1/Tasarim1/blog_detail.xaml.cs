@@ -109,7 +109,6 @@ namespace Gallery1.Tasarim1
                     };
                     fotoTap.Tapped += TapGestureRecognizer_Tapped;
 
-                    var displayInfo = DeviceDisplay.MainDisplayInfo;
                     // Each thumbnail is a square, one third of the page width less 24. For
                     // example, a page width of 384 gives (384 - 24) / 3 = 120, so the request asks
                     // for h=120&w=120 with crop.
@@ -314,7 +313,6 @@ namespace Gallery1.Tasarim1
                         };
                         fotoTap.Tapped += TapGestureRecognizer_Tapped;
 
-                        var displayInfo = DeviceDisplay.MainDisplayInfo;
                         int resimBoyut = System.Convert.ToInt32((Application.Current.MainPage.Width - 24) / 3);
                         string foto = string.Format(ayarlar_.domainAdi + ayarlar_.fotoKlasorYolu + ("{0}?h=") + resimBoyut.ToString() + "&w=" + resimBoyut.ToString() + "&mode=crop", item.foto_yolu);
                         item.foto_yolu = foto;

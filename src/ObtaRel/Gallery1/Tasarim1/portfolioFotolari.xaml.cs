@@ -67,7 +67,6 @@ namespace Gallery1.Tasarim1
                     TapGestureRecognizer tapGestureRecognizer = new TapGestureRecognizer();
                     tapGestureRecognizer.NumberOfTapsRequired = 1;
                     tapGestureRecognizer.Tapped += TapGestureRecognizer_Tapped;
-                    var mainDisplayInfo = DeviceDisplay.MainDisplayInfo;
                     // Three thumbnails per row: 24 points are kept for the row paddings, so a
                     // 384-wide page gives (384 - 24) / 3 = 120. Reading MainPage.Width assumes the
                     // page has already been laid out.

@@ -74,8 +74,6 @@ namespace ObtaRel.Musteri
                     Padding = new Thickness(5, 0, 5, 5),
                 };
 
-                var displayDensity = DeviceDisplay.MainDisplayInfo.Density;
-
                 // Reads the width of the app's main page, not this page, because this page may not
                 // be laid out yet when the constructor runs.
                 double ScreenWidth = Application.Current.MainPage.Width;
