@@ -62,8 +62,14 @@ namespace Android.OS
     {
         public static class VERSION
         {
-            public static int SdkInt => 29;
+            public static BuildVersionCodes SdkInt => BuildVersionCodes.Q;
         }
+    }
+
+    public enum BuildVersionCodes
+    {
+        Lollipop = 21,
+        Q = 29
     }
 }
 

@@ -46,7 +46,7 @@ namespace Gallery1.Droid
                     {
 
                         // Setting the status bar colour needs API level 21 or higher.
-                        if ((int)Android.OS.Build.VERSION.SdkInt >= 21)
+                        if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
                             Window.SetStatusBarColor(Color.ParseColor(item.color_topBar));
 
                     }

@@ -126,13 +126,13 @@ namespace Gallery1.Musteri
                     Scale = Clamp(targetScale, 0.85, 9.2);
                     break;
                 case GestureStatus.Completed:
-                    if (Scale > 8)
+                    if (Scale > MAX_SCALE)
                     {
-                        this.ScaleTo(8, 250, Easing.SpringOut);
+                        this.ScaleTo(MAX_SCALE, 250, Easing.SpringOut);
                     }
-                    else if (Scale < 1)
+                    else if (Scale < MIN_SCALE)
                     {
-                        this.ScaleTo(1, 250, Easing.SpringOut);
+                        this.ScaleTo(MIN_SCALE, 250, Easing.SpringOut);
                     }
                     break;
             }
