@@ -18,9 +18,9 @@ namespace Gallery1.Tasarim1
             lbl_metin.Text = ayarlar.HakkimizdaMetin.Replace("<br>", "\n");
 
             // MENU RENK
-            grid_menu.BackgroundColor = Color.FromHex(ayarlar.color_menuBar.ToString());
+            grid_menu.BackgroundColor = Color.FromHex(ayarlar.color_menuBar);
             //ARKAPLAN RENGI
-            stak_full.BackgroundColor = Color.FromHex(ayarlar.color_background.ToString());
+            stak_full.BackgroundColor = Color.FromHex(ayarlar.color_background);
 
             // BACK BUTTON
             TapGestureRecognizer tap = new TapGestureRecognizer();

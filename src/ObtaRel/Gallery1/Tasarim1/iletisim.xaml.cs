@@ -24,9 +24,9 @@ namespace Gallery1.Tasarim1
             ayarlar_ = ayarlar;
 
             // MENU RENK
-            grid_menu.BackgroundColor = Color.FromHex(ayarlar.color_menuBar.ToString());
+            grid_menu.BackgroundColor = Color.FromHex(ayarlar.color_menuBar);
             //ARKAPLAN RENGI
-            stak_full.BackgroundColor = Color.FromHex(ayarlar.color_background.ToString());
+            stak_full.BackgroundColor = Color.FromHex(ayarlar.color_background);
 
             // BACK BUTTON
             TapGestureRecognizer tap = new TapGestureRecognizer();

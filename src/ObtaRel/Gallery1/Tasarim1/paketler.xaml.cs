@@ -22,8 +22,8 @@ namespace Gallery1.Tasarim1
 
             ayarlar_ = ayarlar;
 
-            stak_full.BackgroundColor = Color.FromHex(ayarlar.color_background.ToString());
-            grid_menu.BackgroundColor = Color.FromHex(ayarlar.color_menuBar.ToString());
+            stak_full.BackgroundColor = Color.FromHex(ayarlar.color_background);
+            grid_menu.BackgroundColor = Color.FromHex(ayarlar.color_menuBar);
 
             TapGestureRecognizer tap = new TapGestureRecognizer();
             tap.Tapped += Button_Clicked_1;
