@@ -598,7 +598,7 @@ namespace Gallery1.Musteri
 
             portfolioTurleri_model_ = portfolioTurleri.ToList();
 
-            Grid grid_ries = new Grid()
+            Grid grid_kategoriler = new Grid()
             {
                 BackgroundColor = Color.Transparent,
 
@@ -668,8 +668,8 @@ namespace Gallery1.Musteri
 
                 // The spinner and the card share one cell. The spinner sits underneath and is
                 // visible only while the image's IsLoading is true.
-                grid_ries.Children.Add(loading, stun, satir);
-                grid_ries.Children.Add(stackLayout, stun, satir);
+                grid_kategoriler.Children.Add(loading, stun, satir);
+                grid_kategoriler.Children.Add(stackLayout, stun, satir);
 
 
                 stun++;
@@ -679,7 +679,7 @@ namespace Gallery1.Musteri
             //ekleme işlemi
             StackLayout fotograflar_stak = new StackLayout() { Orientation = StackOrientation.Horizontal, HorizontalOptions = LayoutOptions.FillAndExpand, Spacing = 0, Padding = 0 };
 
-            fotograflar_stak.Children.Add(grid_ries);
+            fotograflar_stak.Children.Add(grid_kategoriler);
 
             ScrollView ssview = new ScrollView() { Padding = 0 };
 
@@ -765,7 +765,7 @@ namespace Gallery1.Musteri
 
                 loading.BindingContext = image;
 
-                Grid grid_ries = new Grid()
+                Grid grid_foto = new Grid()
                 {
                     BackgroundColor = Color.Transparent,
                     HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -784,8 +784,8 @@ namespace Gallery1.Musteri
 
                 // The spinner is bound to the image's IsLoading and placed under it in the same
                 // cell.
-                grid_ries.Children.Add(loading, 0, 0);
-                grid_ries.Children.Add(image, 0, 0);
+                grid_foto.Children.Add(loading, 0, 0);
+                grid_foto.Children.Add(image, 0, 0);
 
                 list_Allimages.Add(image);
 
@@ -798,17 +798,17 @@ namespace Gallery1.Musteri
                 {
                     stak_satir = new StackLayout() { HorizontalOptions = LayoutOptions.Start, Padding = new Thickness(5, 0, 5, 5) };
                     stak_satir.Orientation = StackOrientation.Horizontal;
-                    stak_satir.Children.Add(grid_ries);
+                    stak_satir.Children.Add(grid_foto);
                     foto_sayisi_endex++;
                 }
                 else if (foto_sayisi_endex == 2)
                 {
-                    stak_satir.Children.Add(grid_ries);
+                    stak_satir.Children.Add(grid_foto);
                     foto_sayisi_endex++;
                 }
                 else if (foto_sayisi_endex == 3)
                 {
-                    stak_satir.Children.Add(grid_ries);
+                    stak_satir.Children.Add(grid_foto);
                     stak_fotolar.Children.Add(stak_satir);
                     foto_sayisi_endex = 1;
                 }

@@ -134,7 +134,7 @@ namespace Gallery1.Musteri
             };
             foreach (var lst in liste)
             {
-                StackLayout sltk = new StackLayout()
+                StackLayout stak_surec = new StackLayout()
                 {
                     Padding = new Thickness(10, 5, 10, 5),
                     Spacing = 5,
@@ -172,7 +172,7 @@ namespace Gallery1.Musteri
 
                 // Each step is followed by its own one-pixel divider, so the last step also ends
                 // with a line.
-                stak_surecler.Children.Add(sltk);
+                stak_surecler.Children.Add(stak_surec);
                 stak_surecler.Children.Add(cizgi);
             }
             // The scroll view is appended below the header and divider only after the await
