@@ -8,8 +8,6 @@ using Xamarin.Forms.Platform.Android;
 using LormeRelMobilApp_Temiz_27_10_2021;
 using FFImageLoading.Forms.Platform;
 using Gallery1.Provider;
-using System.Collections.Generic;
-using Gallery1.Models;
 using Plugin.Connectivity;
 
 namespace Gallery1.Droid

@@ -4,7 +4,6 @@ using System.Linq;
 using Xamarin.Forms;
 using System.Threading.Tasks;
 using FFImageLoading.Forms;
-using Xamarin.Essentials;
 using ObtaRel.Musteri;
 using Gallery1.Tasarim1;
 using System.Windows.Input;

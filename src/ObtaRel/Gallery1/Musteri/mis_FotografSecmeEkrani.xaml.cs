@@ -9,7 +9,6 @@ using ObtaRel.Musteri;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Xamarin.Essentials;
 using ObtaRel.Models;
 
 namespace Gallery1.Musteri

@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms;
-using Xamarin.Essentials;
 using ObtaRel.Tasarim1;
 
 namespace Gallery1.Musteri

@@ -10,7 +10,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Newtonsoft.Json;
 using System.Net.Http;
-using Xamarin.Essentials;
 
 namespace Gallery1.Musteri {
     [XamlCompilation(XamlCompilationOptions.Compile)]

@@ -6,7 +6,6 @@ using Gallery1.Models;
 using Gallery1.Provider;
 using Xamarin.Forms;
 using FFImageLoading.Forms;
-using Xamarin.Essentials;
 
 namespace Gallery1.Tasarim1
 {
